@@ -1,0 +1,55 @@
+/*
+ * Makes an object hop up and down in repeated bursts. Mode 0 runs a sine-based hop of up to 7
+ * units above the position recorded on the first hop, and switches to mode 1 after half a second.
+ * Mode 1 waits 0.7 seconds, then restarts mode 0. Because time starts at -1, the first hop begins
+ * one second after updates start.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DropItemAnim : MonoBehaviour {
+		
+		private float time = -1.0f;
+		private int mode = 0;
+		private float time2 = 0;
+		private Vector3 tempPos;
+		private bool t;
+	void Update () {
+				
+				if(mode == 0){
+						time += Time.deltaTime;
+			
+						if(time >= 0){
+							if(!t){
+									tempPos = transform.position;		
+									t = true;
+							}
+							Vector3 a = transform.position;	
+							
+							float b = (Mathf.Sin(time*10f)+1f)*0.5f;
+							b = b*b*b*0.5f+b*0.5f;
+							if(b < 0.15f){
+									b = 0;
+							}
+							if(time >= 0.5f){
+									mode = 1;
+							}
+				
+							a.y = tempPos.y + b*7f;
+				
+							transform.position = a;
+						}
+						
+				}
+				else{
+						time2 += Time.deltaTime;
+						if(time2 >= 0.7f){
+								time2 = 0;
+								mode = 0;
+								time = 0;
+						}
+				}
+				
+				
+	}
+}

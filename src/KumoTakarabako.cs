@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class KumoTakarabako : MonoBehaviour 
+{
+	public GameCamera gameCamera;
+	public WindowUIMana windowUIMana;
+	public bool on;
+	
+	float fy;
+	float tx,ty;
+	float setTime;
+	void Awake()
+	{
+		gameObject.SetActive(false);
+		on=false;
+	}
+	
+	/// <summary>
+	/// The chest starts 2000 units above its target and drops in through Update.
+	/// </summary>
+	public void setAoTkarabako()
+	{
+		setTime=0f;
+		tx=UnityEngine.Random.Range(-220,-150);
+		ty=UnityEngine.Random.Range(-40,60);
+		
+		fy=2000;
+		on=true;
+		gameObject.SetActive(true);
+	}
+	
+	void Update () 
+	{
+		Vector3 setPos = gameCamera.transform.position;
+		setPos.x=tx;
+		setPos.y+=fy+ty+Mathf.Sin(setTime*0.6f)*50;
+		if(fy>0f)
+		{
+			// Example: 2000 becomes 1899 after one frame. The -1 makes it reach 0 in finite time
+			// rather than shrink forever.
+			fy*=0.95f;
+			fy-=1f;
+			if(fy<0f){fy=0f;}
+		}
+		
+		setPos.z=0;
+		transform.position=setPos;
+		setTime+=Time.deltaTime;
+	}
+	
+	public void setMpos(Vector3 pos)
+	{
+		float d=Vector3.Distance(pos,transform.position);
+		// A tap within 35 world units collects the chest and opens the video window.
+		if(d<35f)
+		{
+			gameObject.SetActive(false);
+			on=false;
+			windowUIMana.dougaWindowStart();
+			SE.ok();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TakarabakoBounsButton : MonoBehaviour {
+
+	public Image back;
+	public Image ico;
+	public Image bikkuri;
+
+}
