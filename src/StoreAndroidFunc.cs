@@ -58,7 +58,7 @@ public class StoreAndroidFunc : MonoBehaviour {
 			loadNowStoreID = storeIDData [id];
 			GoogleIAB.purchaseProduct (loadNowStoreID);
 			loadBack.SetActive(true);
-			listShopContentManeC.startLoadEnd ();
+			listShopContentManeC.storeLoadStart ();
 		}
 	}
 	
