@@ -181,8 +181,8 @@ namespace Example
 			main.AddComponent<TounoHousekiParame>();
 
 			var sound = Go("Sound", game);
-			var seSrc = Go("SE", sound).AddComponent<AudioSource>();
-			var bgmSrc = Go("BGM", sound).AddComponent<AudioSource>();
+			var seSrc = Go("SESource", sound).AddComponent<AudioSource>();
+			var bgmSrc = Go("BGMSource", sound).AddComponent<AudioSource>();
 			se.sound = seSrc;
 			se.seSyoukan = new AudioClip { name = "syoukan" }; se.seOk = new AudioClip { name = "ok" };
 			se.seBuy = new AudioClip { name = "buy" }; se.seTouZouka = new AudioClip { name = "touZouka" };
@@ -276,7 +276,7 @@ namespace Example
 			Txt(top, "SoldiersLabel", 160, 20, "兵士"); mgu.SoldierTimes = Txt(top, "Soldiers", 160, -15);
 			Txt(top, "SealedLabel", 320, 20, "封印"); mgu.HuinTimes = Txt(top, "Sealed", 320, -15);
 			mgu.crystalBack = Img(ui, "CrystalBack", 250, 470, 250, 50).gameObject; mgu.crystalBack.SetActive(false);
-			Txt(mgu.crystalBack, "Label", -60, 0, "クリスタル"); mgu.crystalText = Txt(mgu.crystalBack, "Crystal", 60, 0);
+			Txt(mgu.crystalBack, "Label", -60, 0, "クリスタル"); mgu.crystalText = Txt(mgu.crystalBack, "Crystal", 60, 0, "=0");
 			mgu.keikokuText = Txt(ui, "Warning", 0, 100);
 			var chestB = Btn(ui, "Chest", 320, 400, 90, 90, mgu.takarabakoOnButton);
 			mgu.takarabakoObj = chestB.gameObject; mgu.takarabakoObjC = chestB.gameObject.AddComponent<TakarabakoBounsButton>();

@@ -37,7 +37,8 @@ namespace Example
 		public void Wait(float seconds) => Host.Run(seconds);
 
 		/// <summary>An object by path from a root ("game/UI/Bottom/HeroButton"); NAME#i is the i-th sibling of that
-		/// name, clones match without "(Clone)". A first name that is no root is looked up anywhere (first found).</summary>
+		/// name, clones match without "(Clone)". A first name that is no root is looked up anywhere (without #i an
+		/// active match first).</summary>
 		public GameObject Find(string path)
 		{
 			var parts = path.Trim('/').Split('/');
@@ -48,9 +49,10 @@ namespace Example
 		static GameObject Pick(IEnumerable<GameObject> list, string part)
 		{
 			int h = part.LastIndexOf('#'), i = 0;
-			if (h > 0 && int.TryParse(part.Substring(h + 1), out i)) part = part.Substring(0, h); else i = 0;
+			bool numbered = h > 0 && int.TryParse(part.Substring(h + 1), out i);
+			if (numbered) part = part.Substring(0, h); else i = 0;
 			var m = list.Where(x => Base(x) == part || x.name == part).ToList();
-			if (m.Any(x => x.activeInHierarchy)) m = m.Where(x => x.activeInHierarchy).ToList();
+			if (!numbered && m.Any(x => x.activeInHierarchy)) m = m.Where(x => x.activeInHierarchy).ToList();
 			return m.Skip(i).FirstOrDefault();
 		}
 		static string Base(GameObject g) => g.name.EndsWith("(Clone)") ? g.name.Substring(0, g.name.Length - 7) : g.name;

@@ -28,6 +28,7 @@ public class TutorialManager : MonoBehaviour {
 			mainC.mainUIC.bottomButton3.interactable = true;
 			mainC.mainUIC.bottomButton4.interactable = true;
 			Destroy(gameObject);
+			return;
 		}
 
 		if (enemyFloorMana.activeFloorMax < 5) {

@@ -22,6 +22,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
+			// Like a scene unload: live scripts hear OnDisable first, so static subscriptions are let go.
+			foreach (var m in scripts.ToArray()) if (m.enabledOn && !m.destroyed) { m.enabledOn = false; Call(m, m.msgs.OnDisable); }
 			objects.Clear(); scripts.Clear(); colliders.Clear(); pendingDestroy.Clear(); coroutines.Clear(); touching.Clear();
 			loading = false; frame = 0; fixedAcc = 0;
 		}
