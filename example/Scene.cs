@@ -26,7 +26,8 @@ namespace Example
 			Application.systemLanguage = Language(o.Lang);
 			if (o.Save != null) { Directory.CreateDirectory(o.Save); Application.persistentDataPath = Path.GetFullPath(o.Save); }
 			UnityEngine.Random.InitState(o.Seed);
-			if (!string.IsNullOrEmpty(o.Server)) Host.Hosts["api.example"] = new Uri(o.Server).Authority;
+			// The code's config host always goes to this machine: --server, else the InfoServer's usual port.
+			Host.Hosts["api.example"] = new Uri(string.IsNullOrEmpty(o.Server) ? "http://127.0.0.1:8765" : o.Server).Authority;
 			labelTexts = new List<Text>(); labelKeys = new List<string>();
 			Host.BeginScene();
 			var w = new World();

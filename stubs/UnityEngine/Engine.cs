@@ -24,6 +24,8 @@ namespace UnityEngine
 		{
 			// Like a scene unload: live scripts hear OnDisable first, so static subscriptions are let go.
 			foreach (var m in scripts.ToArray()) if (m.enabledOn && !m.destroyed) { m.enabledOn = false; Call(m, m.msgs.OnDisable); }
+			// The old scene's objects then count as destroyed, so references kept in statics equal null.
+			foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
 			objects.Clear(); scripts.Clear(); colliders.Clear(); pendingDestroy.Clear(); coroutines.Clear(); touching.Clear();
 			loading = false; frame = 0; fixedAcc = 0;
 		}
