@@ -110,7 +110,7 @@ public class ListShopContentMane : ExtendsListContentMane {
 			
 			bool b=mainParaMana.crystalIsUP(p.daiyaCost);
 			if(b) {
-				mainParaMana.setCrystalP(p.daiyaCost,-1);
+				mainParaMana.setCrystalP(-p.daiyaCost,-1);
 				shopParameMane.lvUP(t);
 			}
 			// Gem-priced rows are refreshed even when the purchase fails, because their
