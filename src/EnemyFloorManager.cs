@@ -530,8 +530,8 @@ public class EnemyFloorManager : MonoBehaviour
             // the per-run values are cleared.
             enemyDeadTimesSum[i] += enemyDeadTimes[i];
             enemyDeadTimes[i] = 0;
-            enemyMakeTimes[i] += enemyMakeTimesSum[i];
-            enemyMakeTimesSum[i] = 0;
+            enemyMakeTimesSum[i] += enemyMakeTimes[i];
+            enemyMakeTimes[i] = 0;
             enemyDropItemGetSum += enemyDropItemGetInfo[i];
         }
 
