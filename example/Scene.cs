@@ -276,8 +276,6 @@ namespace Example
 			Txt(top, "HeroesLabel", 0, 20, "勇者"); mgu.HeroTimes = Txt(top, "Heroes", 0, -15);
 			Txt(top, "SoldiersLabel", 160, 20, "兵士"); mgu.SoldierTimes = Txt(top, "Soldiers", 160, -15);
 			Txt(top, "SealedLabel", 320, 20, "封印"); mgu.HuinTimes = Txt(top, "Sealed", 320, -15);
-			mgu.crystalBack = Img(ui, "CrystalBack", 250, 470, 250, 50).gameObject; mgu.crystalBack.SetActive(false);
-			Txt(mgu.crystalBack, "Label", -60, 0, "クリスタル"); mgu.crystalText = Txt(mgu.crystalBack, "Crystal", 60, 0, "=0");
 			mgu.keikokuText = Txt(ui, "Warning", 0, 100);
 			var chestB = Btn(ui, "Chest", 320, 400, 90, 90, mgu.takarabakoOnButton);
 			mgu.takarabakoObj = chestB.gameObject; mgu.takarabakoObjC = chestB.gameObject.AddComponent<TakarabakoBounsButton>();
@@ -313,6 +311,9 @@ namespace Example
 			// game/UI/MainList and its four lists
 			var mainList = Ui(ui, "MainList", 0, -408, 800, 384);
 			mgu.mainList = mainList;
+			// The crystal balance belongs to the open list, so closing the list hides it too.
+			mgu.crystalBack = Img(mainList, "CrystalBack", 250, 878, 250, 50).gameObject; mgu.crystalBack.SetActive(false);
+			Txt(mgu.crystalBack, "Label", -60, 0, "クリスタル"); mgu.crystalText = Txt(mgu.crystalBack, "Crystal", 60, 0, "=0");
 			var area = Ui(mainList, "Area", -400, -192, 800, 384);
 			mainList.AddComponent<UIMouseOverHantei>().rt = Rt(area);
 			Btn(mainList, "Close", 360, 170, 70, 40, mgu.onClickListClose, "閉じる");
