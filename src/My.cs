@@ -391,9 +391,8 @@ void animeDead()
         else
         {
             circleCollider2D.enabled = false;
-            // Subtracting the -muki term pushes the unit forward, the opposite of the knockback in
-            // DamageOn.
-            VecD.x -= 90 * -muki;
+            // A lighter recoil against the facing direction than the knockback in DamageOn.
+            VecD.x += 90 * -muki;
             VecD.y += 100;
         }
 
