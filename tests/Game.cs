@@ -21,32 +21,21 @@ public sealed class Game : IDisposable
 	public string Dir;
 	Process server;
 
+	public Game() { Dir = Path.Combine(Path.GetTempPath(), "tower-tests", Guid.NewGuid().ToString("N")); Directory.CreateDirectory(Dir); }
+
 	/// <summary>Builds the scene in a new save folder (seeded with the stored values of save, an object whose
 	/// properties are ES2 keys), then runs wait seconds of game time (3 s: past the staged start-up).</summary>
-	public static Game Start(string lang = "ja", object save = null, int seed = 1, float wait = 3, string server = null)
-	{
-		var g = new Game { Dir = Path.Combine(Path.GetTempPath(), "tower-tests", Guid.NewGuid().ToString("N")) };
-		Directory.CreateDirectory(g.Dir);
-		if (save != null) g.Seed(save);
-		g.Build(lang, seed, server);
-		g.W.Wait(wait);
-		return g;
-	}
+	public static Game Start(string lang = "ja", object save = null, float wait = 3) => new Game().Open(lang, save, wait);
 
-	/// <summary>A new launch on the same save folder (the old scene is dropped, as when the app is killed).</summary>
-	public void Restart(string lang = "ja", float wait = 3) { Build(lang, 1, null); W.Wait(wait); }
-
-	void Build(string lang, int seed, string url)
+	/// <summary>A launch on this save folder (a relaunch drops the old scene, as when the app is killed).
+	/// Without a server URL the config host points at a closed loopback port.</summary>
+	public Game Open(string lang = "ja", object save = null, float wait = 3, string server = null, int seed = 1)
 	{
-		// Until Host.Reset ends the old scene itself: destroy it, so statics that cache scene objects
-		// (Enemy.mainC, My.mainC, GetCoin's camera) compare equal to null and find the new scene's.
-		foreach (GameObject o in Resources.FindObjectsOfTypeAll(typeof(GameObject))) UnityEngine.Object.Destroy(o);
-		Host.Frame();
-		GoogleIAB.purchaseSucceededEvent = null; GoogleIAB.purchaseFailedEvent = null; GoogleIAB.queryInventorySucceededEvent = null;
-		GoogleIAB.billingSupportedEvent = null; GoogleIAB.billingNotSupportedEvent = null;
+		if (save != null) Seed(save);
 		Host.Log = Log = new StringWriter();
-		Host.Hosts["api.example"] = "127.0.0.1:" + ClosedPort;   // no server: the request fails at once
-		W = Scene.Build(new Options { Lang = lang, Save = Dir, Seed = seed, Server = url });
+		W = Scene.Build(new Options { Lang = lang, Save = Dir, Seed = seed, Server = server ?? "http://127.0.0.1:" + ClosedPort + "/" });
+		W.Wait(wait);
+		return this;
 	}
 
 	/// <summary>Writes stored values into the save file (before a start, or while paused).</summary>
@@ -75,6 +64,23 @@ public sealed class Game : IDisposable
 	static int FreePort() { var l = new TcpListener(IPAddress.Loopback, 0); l.Start(); int p = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop(); return p; }
 	static readonly int ClosedPort = FreePort();
 
+	/// <summary>Runs frames while real time passes (for answers from other threads) until cond holds or 10 s pass.</summary>
+	public bool Until(Func<bool> cond)
+	{
+		for (var t = Stopwatch.StartNew(); t.ElapsedMilliseconds < 10000; System.Threading.Thread.Sleep(10)) { if (cond()) return true; Host.Frame(); }
+		return cond();
+	}
+
+	/// <summary>Runs game time in steps until cond holds, at most max seconds.</summary>
+	public bool WaitFor(Func<bool> cond, float max, float step = 1)
+	{
+		for (float t = 0; t < max && !cond(); t += step) W.Wait(step);
+		return cond();
+	}
+
+	/// <summary>Waits for the failed config request's offline defaults, so they can't override values a test sets.</summary>
+	public void Offline() => Assert.True(Until(() => Log.ToString().Contains("WWW Error")));
+
 	public GameObject Find(string path) => W.Find(path);
 	public bool On(string path) { var o = W.Find(path); return o != null && o.activeInHierarchy; }
 	public string Text(string path) => W.Find(path).GetComponent<Text>().text;
@@ -87,7 +93,9 @@ public sealed class Game : IDisposable
 	public int Count(string logged) { var s = Log.ToString(); int n = 0; for (int i = s.IndexOf(logged); i >= 0; i = s.IndexOf(logged, i + 1)) n++; return n; }
 	public double Coins => double.Parse(Text("game/UI/Top/Coin"));
 	/// <summary>A stored value of the save file.</summary>
-	public T Stored<T>(string key) => ES2.Load<T>(key);
+	public T Stored<T>(string key) => ES2.Exists(key) ? ES2.Load<T>(key) : default;
+	/// <summary>Interstitials shown so far.</summary>
+	public int Ads => Log.ToString().Split('\n').Count(l => l.Trim() == "[ad] show default");
 
 	public void Dispose()
 	{
