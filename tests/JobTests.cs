@@ -372,7 +372,7 @@ public class JobTests
 	{
 		var items = Enumerable.Repeat(-1, 150).ToArray(); items[0] = 25;
 		var lv = new int[150]; lv[25] = 1;
-		using var g = Game.Start(save: new { coin = 2e13, crystal = 7, bestFloor = 30, heroSkillLV = SkillLv((0, 500), (9, 1)), getItemID = items, itemIDLV = lv });
+		using var g = Game.Start(save: new { coin = 2e13, crystal = 7, bestFloor = 30, heroSkillLV = SkillLv((0, 500), (9, 1)), getItemID = items, itemIDLV = lv, enemyMakeTimes = new double[] { 12 } });
 		g.Click(UI + "Bottom/HeroButton");
 		for (int i = 0; i < 6; i++) g.Do("drag 400 50 400 350 0.3");
 		g.Wait(1);
@@ -388,6 +388,7 @@ public class JobTests
 		Assert.Equal(1, g.W.Params.resetTimes);
 		Assert.Equal(1, g.Stored<int>("resetTimes"));
 		Assert.Equal(30, g.Stored<int>("bestFloorSum"));   // lifetime best floor
+		Assert.True(g.Stored<double[]>("enemyMakeTimesSum")[0] >= 12 && g.W.Floors.enemyMakeTimes[0] < 12);   // lifetime spawns
 		Assert.Equal(7, g.Stored<int>("crystal"));
 		Assert.Equal(25, g.W.Items.getItemID[0]);
 		Assert.Equal(1, g.W.Parame.lvMy[0]);   // item 25: a free level for the first soldier type
