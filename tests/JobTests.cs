@@ -8,7 +8,6 @@ public class JobTests
 {
 	const string UI = "game/UI/", Hero = "game/UI/MainList/HeroList/Mask/Content/", Soldier = "game/UI/MainList/SoldierList/Mask/Content/",
 		Shop = "game/UI/MainList/ShopList/Mask/Content/", Tap0 = "tap 400 560";
-	static int[] SkillLv(params (int id, int lv)[] s) { var a = new int[13]; a[0] = 1; foreach (var (id, lv) in s) a[id] = lv; return a; }
 	static System.Collections.Generic.IEnumerable<My> Units() => GameObject.Find("myObj").transform.Cast<Transform>().Select(t => t.GetComponent<My>());
 	/// <summary>The active list row whose Name shows name.</summary>
 	static string Row(Game g, string content, string name) =>
@@ -112,7 +111,7 @@ public class JobTests
 	[Fact]
 	public void Job05_HeroList_LevelUps_Preview_Skills()
 	{
-		using var g = Game.Start(save: new { coin = 1e15, heroSkillLV = SkillLv((0, 41)) });
+		using var g = Game.Start(save: new { coin = 1e15, heroSkillLV = Game.SkillLv((0, 41)) });
 		g.Click(UI + "Bottom/HeroButton");
 		Assert.True(g.On(Hero + "Row#0/LvUp10") && g.On(Hero + "Row#0/LvUp100"));
 		g.Click(Hero + "Row#0/LvUp");
@@ -192,7 +191,7 @@ public class JobTests
 	[Fact]
 	public void Job08_ActiveSkill_StartActiveCooldownReady_Saved()
 	{
-		using var g = Game.Start(save: new { heroSkillLV = SkillLv((6, 1)) });
+		using var g = Game.Start(save: new { heroSkillLV = Game.SkillLv((6, 1)) });
 		const string s1 = UI + "Skills/Skill1";
 		Assert.True(g.Button(s1).interactable);
 		Assert.False(g.Button(UI + "Skills/Skill2").interactable);
@@ -285,7 +284,7 @@ public class JobTests
 	[Fact]
 	public void Job11_OfflineBonus_OnStartAndResume()
 	{
-		using var g = Game.Start(save: new { saveTime = (double)(Now - 7200), heroSkillLV = SkillLv((6, 1)), skillOn = new[] { 2, 0, 0, 0 }, skillTime = new float[4] });
+		using var g = Game.Start(save: new { saveTime = (double)(Now - 7200), heroSkillLV = Game.SkillLv((6, 1)), skillOn = new[] { 2, 0, 0, 0 }, skillTime = new float[4] });
 		// 2 h away: best-floor coin * 6.5 * (0.05 + 2)
 		double c = g.W.Floors.getCoin(1, 0, false, false) * 6.5 * 2.05;
 		Assert.True(g.On(UI + "RewardWindow"));
@@ -372,7 +371,7 @@ public class JobTests
 	{
 		var items = Enumerable.Repeat(-1, 150).ToArray(); items[0] = 25;
 		var lv = new int[150]; lv[25] = 1;
-		using var g = Game.Start(save: new { coin = 2e13, crystal = 7, bestFloor = 30, heroSkillLV = SkillLv((0, 500), (9, 1)), getItemID = items, itemIDLV = lv, enemyMakeTimes = new double[] { 12 } });
+		using var g = Game.Start(save: new { coin = 2e13, crystal = 7, bestFloor = 30, heroSkillLV = Game.SkillLv((0, 500), (9, 1)), getItemID = items, itemIDLV = lv, enemyMakeTimes = new double[] { 12 } });
 		g.Click(UI + "Bottom/HeroButton");
 		for (int i = 0; i < 6; i++) g.Do("drag 400 50 400 350 0.3");
 		g.Wait(1);
@@ -398,7 +397,7 @@ public class JobTests
 	[Fact]
 	public void Job15_SealAndAutoSeal()
 	{
-		using var g = Game.Start(save: new { coin = 1e15, bestFloor = 70, heroSkillLV = SkillLv((1, 1), (2, 4)) });
+		using var g = Game.Start(save: new { coin = 1e15, bestFloor = 70, heroSkillLV = Game.SkillLv((1, 1), (2, 4)) });
 		Assert.Equal("40", g.Text(UI + "Top/Sealed"));
 		Assert.Equal(40, g.W.Floors.activeFloorMin);
 		g.Click(UI + "Bottom/HeroButton");

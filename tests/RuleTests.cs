@@ -7,7 +7,6 @@ using Xunit;
 
 public class RuleTests
 {
-	static int[] SkillLv(params (int id, int lv)[] s) { var a = new int[13]; a[0] = 1; foreach (var (id, lv) in s) a[id] = lv; return a; }
 
 	[Fact]
 	public void ParameMane_HeroStatsAndCosts()
@@ -101,7 +100,7 @@ public class RuleTests
 	[Fact]
 	public void ParameMane_SkillCacheLevelUpUnlockRefreshAndConditions()
 	{
-		using var g = Game.Start(save: new { coin = 1e15, heroSkillLV = SkillLv((2, 5)) });
+		using var g = Game.Start(save: new { coin = 1e15, heroSkillLV = Game.SkillLv((2, 5)) });
 		var p = g.W.Parame;
 		Assert.Same(p.getSkillParame(1), p.getSkillParame(1));
 		Assert.Same(p.getSkillParame(1, 1), p.getSkillParame(1, 1));
@@ -274,7 +273,7 @@ public class RuleTests
 	public void ZikkouSkillManager_StateMachine()
 	{
 		// Skill 2 (gold rain) was active when saved: loading applies it again; skill 4 is saved ready but locked.
-		using var g = Game.Start(save: new { heroSkillLV = SkillLv((6, 1), (7, 1), (8, 1)), skillOn = new[] { 0, 1, 2, 3 }, skillTime = new[] { 0f, 10f, 0f, 0f } });
+		using var g = Game.Start(save: new { heroSkillLV = Game.SkillLv((6, 1), (7, 1), (8, 1)), skillOn = new[] { 0, 1, 2, 3 }, skillTime = new[] { 0f, 10f, 0f, 0f } });
 		var z = g.W.Skills;
 		const string sk = "game/UI/Skills/Skill";
 		bool Ready(int i) => g.Button(sk + i).interactable;

@@ -17,9 +17,7 @@ public class APUnityPluginSetting
 	public const string callbackOnTriggerClickObject = "callbackOnTriggerClickObject";
 	public const string isReceiveEndcardEventNotification = "isReceiveEndcardEventNotification";
 
-	readonly Dictionary<string, object> param = new Dictionary<string, object>();
-
-	public void setParam(string key, object value) { param[key] = value; }
+	public void setParam(string key, object value) { }
 }
 
 public static class APUnityPlugin

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine.Advertisements
 {
-	public enum ShowResult { Failed, Skipped, Finished }
+	public enum ShowResult { Finished }
 
 	public class ShowOptions
 	{
@@ -26,7 +26,7 @@ namespace UnityEngine.Advertisements
 			Host.Log.WriteLine("[ad] init " + appId + (testMode ? " (test)" : ""));
 		}
 
-		public static bool isReady(string zoneId = null) { return initialized; }
+		public static bool isReady() { return initialized; }
 
 		public static void Show(string zoneId = null, ShowOptions options = null)
 		{

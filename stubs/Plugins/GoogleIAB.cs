@@ -18,7 +18,6 @@ public static class GoogleIAB
 	public static Action<string> purchaseSucceededEvent;
 	// (response code, message)
 	public static Action<int, string> purchaseFailedEvent;
-	public static Action<string> consumePurchaseSucceededEvent;
 
 	public static void init(string publicKey)
 	{
@@ -44,7 +43,6 @@ public static class GoogleIAB
 	public static void consumeProduct(string sku)
 	{
 		Debug.Log("[iab] consumeProduct " + sku);
-		Answer(() => { if (consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(sku); });
 	}
 
 	static void Answer(Action a)

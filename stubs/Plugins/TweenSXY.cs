@@ -12,7 +12,6 @@ public class TweenSXY : MonoBehaviour
 		TweenSXY t = g.AddComponent<TweenSXY>();
 		t.duration = duration;
 		t.to = to;
-		t.from = g.transform.localScale.x;
 		return t;
 	}
 

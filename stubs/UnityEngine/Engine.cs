@@ -23,7 +23,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			// Like a scene unload: live scripts hear OnDisable first, so static subscriptions are let go.
-			foreach (var m in scripts.ToArray()) if (m.enabledOn && !m.destroyed) { m.enabledOn = false; Call(m, m.msgs.OnDisable); }
+			foreach (var m in scripts.ToArray()) Disable(m);
 			// The old scene's objects then count as destroyed, so references kept in statics equal null.
 			foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
 			objects.Clear(); scripts.Clear(); colliders.Clear(); pendingDestroy.Clear(); coroutines.Clear(); touching.Clear();
@@ -32,7 +32,7 @@ namespace UnityEngine
 
 		// ---- message methods, looked up once per type (private ones too) ----
 #pragma warning disable CS0649 // set by reflection
-		internal sealed class Msgs { public MethodInfo Awake, OnEnable, OnDisable, Start, Update, FixedUpdate, OnDestroy, OnApplicationPause, OnApplicationQuit, OnTriggerEnter2D; }
+		internal sealed class Msgs { public MethodInfo Awake, OnEnable, OnDisable, Start, Update, FixedUpdate, OnApplicationPause, OnApplicationQuit, OnTriggerEnter2D; }
 		static readonly Dictionary<Type, Msgs> msgCache = new Dictionary<Type, Msgs>();
 		static Msgs MsgsOf(Type t)
 		{
@@ -54,11 +54,13 @@ namespace UnityEngine
 			if (mi == null) return;
 			try
 			{
-				var args = arg == null || mi.GetParameters().Length == 0 ? null : new[] { arg };
+				var args = arg == null ? null : new[] { arg };
 				if (mi.Invoke(m, BindingFlags.DoNotWrapExceptions, null, args, null) is IEnumerator e) StartCoroutine(m, e);
 			}
 			catch (Exception ex) { Host.Log.WriteLine("[exception] " + ex); }
 		}
+
+		internal static void Disable(MonoBehaviour m) { if (m.enabledOn) { m.enabledOn = false; Call(m, m.msgs.OnDisable); } }
 
 		internal static void Register(Component c)
 		{
@@ -105,14 +107,13 @@ namespace UnityEngine
 		internal static Object Instantiate(Object original, Vector3 position)
 		{
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			var src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) { var o = original.CloneRaw(); RemapFields(o, map); return o; }
+			var src = (GameObject)original;
 			var copy = CopyTree(src, null, map);
 			foreach (var v in map.Values) if (v is Component c && !(c is Transform)) RemapFields(c, map);
 			copy.name = src.name + "(Clone)";
 			copy.transform.localPosition = position;
 			Refresh(copy);
-			return original is GameObject ? copy : (Object)map[original];
+			return copy;
 		}
 		static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map)
 		{
@@ -241,14 +242,14 @@ namespace UnityEngine
 				float cx = p.x + c.offset.x * s.x, cy = p.y + c.offset.y * s.y, hw = Math.Abs(c.size.x * s.x) / 2, hh = Math.Abs(c.size.y * s.y) / 2;
 				boxes.Add((c, cx - hw, cy - hh, cx + hw, cy + hh));
 			}
-			boxes.Sort((a, b) => a.x0.CompareTo(b.x0));
+			boxes.Sort((a, b) => a.y0.CompareTo(b.y0));
 			var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 			var enters = new List<(BoxCollider2D, BoxCollider2D)>();
 			for (int i = 0; i < boxes.Count; i++)
-				for (int j = i + 1; j < boxes.Count && boxes[j].x0 <= boxes[i].x1; j++)
+				for (int j = i + 1; j < boxes.Count && boxes[j].y0 <= boxes[i].y1; j++)
 				{
 					var (a, b) = (boxes[i], boxes[j]);
-					if (a.y0 > b.y1 || b.y0 > a.y1 || a.c.gameObject == b.c.gameObject) continue;
+					if (a.x0 > b.x1 || b.x0 > a.x1 || a.c.gameObject == b.c.gameObject) continue;
 					var key = a.c.seq < b.c.seq ? (a.c, b.c) : (b.c, a.c);
 					now.Add(key);
 					if (!touching.Contains(key)) enters.Add(key);
@@ -292,8 +293,7 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour m)
 			{
-				if (m.enabledOn) { m.enabledOn = false; Call(m, m.msgs.OnDisable); }
-				if (m.awoken) Call(m, m.msgs.OnDestroy);
+				Disable(m);
 				StopCoroutines(m);
 			}
 			c.destroyed = true;

@@ -14,7 +14,7 @@ namespace UnityEngine
 	public static class Host
 	{
 		public static TextWriter Log { get; set; } = Console.Out;
-		public static string DataFolder { get; set; } = Path.Combine(AppContext.BaseDirectory, "data");
+		public static string DataFolder { get; } = Path.Combine(AppContext.BaseDirectory, "data");
 		public static Dictionary<string, string> Hosts { get; } = new Dictionary<string, string>();
 
 		/// <summary>A fresh empty scene; time, input, screen, application settings and Random back to their defaults.</summary>
@@ -36,7 +36,7 @@ namespace UnityEngine
 		{
 			void Mark(GameObject g)
 			{
-				foreach (var c in g.comps) if (c is MonoBehaviour m && m.enabledOn) { m.enabledOn = false; Engine.Call(m, m.msgs.OnDisable); }
+				foreach (var c in g.comps) if (c is MonoBehaviour m) Engine.Disable(m);
 				g.template = true;
 				foreach (var ch in g.transform.children) Mark(ch.gameObject);
 			}
@@ -53,9 +53,9 @@ namespace UnityEngine
 		public static void Quit() => Engine.Broadcast(m => m.OnApplicationQuit, null);
 
 		// ---- mouse (screen pixels, origin bottom left) ----
-		public static void MouseDown(Vector3 px) { Input.mousePosition = px; Input.held = Input.down = true; }
+		public static void MouseDown(Vector3 px) { Input.mousePosition = px; Input.down = true; }
 		public static void MouseMove(Vector3 px) => Input.mousePosition = px;
-		public static void MouseUp(Vector3 px) { Input.mousePosition = px; Input.held = false; Input.up = true; }
+		public static void MouseUp(Vector3 px) { Input.mousePosition = px; Input.up = true; }
 
 		// ---- a press on a UI object, routed like the event system does ----
 		static GameObject pressed;
@@ -74,8 +74,9 @@ namespace UnityEngine
 			Send<IPointerUpHandler>(p, h => h.OnPointerUp(new PointerEventData()));
 			if (Handler<IPointerClickHandler>(Hit(ui)) == p) Send<IPointerClickHandler>(p, h => h.OnPointerClick(new PointerEventData()));
 		}
-		public static void PointerEnter(GameObject ui) { for (var g = Hit(ui); g != null; g = g.transform.parent?.gameObject) Send<IPointerEnterHandler>(g, h => h.OnPointerEnter(new PointerEventData())); }
-		public static void PointerExit(GameObject ui) { for (var g = Hit(ui); g != null; g = g.transform.parent?.gameObject) Send<IPointerExitHandler>(g, h => h.OnPointerExit(new PointerEventData())); }
+		public static void PointerEnter(GameObject ui) => Bubble<IPointerEnterHandler>(ui, h => h.OnPointerEnter(new PointerEventData()));
+		public static void PointerExit(GameObject ui) => Bubble<IPointerExitHandler>(ui, h => h.OnPointerExit(new PointerEventData()));
+		static void Bubble<T>(GameObject ui, Action<T> call) { for (var g = Hit(ui); g != null; g = g.transform.parent?.gameObject) Send(g, call); }
 
 		/// <summary>The object the press lands on: ui, or its nearest parent whose raycast filters accept it.</summary>
 		static GameObject Hit(GameObject ui)
@@ -106,7 +107,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A blank placeholder sprite (size in world units).</summary>
-		public static Sprite Sprite(string name, float width = 64, float height = 64) => new Sprite { name = name, size = new Vector2(width, height) };
+		public static Sprite Sprite(string name) => new Sprite { name = name, size = new Vector2(64, 64) };
 
 		// ---- data tables: data/<T>.csv, or data/<T>.<n>.csv per sheet ----
 		public static T LoadTable<T>() where T : ScriptableObject
@@ -156,7 +157,6 @@ namespace UnityEngine
 			if (t == typeof(int)) return s == "" ? 0 : int.Parse(s, inv);
 			if (t == typeof(float)) return s == "" ? 0f : float.Parse(s, inv);
 			if (t == typeof(double)) return s == "" ? 0d : double.Parse(s, inv);
-			if (t == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
 			throw new NotSupportedException("CSV field type " + t);
 		}
 		/// <summary>RFC 4180: quoted cells with "" escapes, commas and newlines inside quotes. Blank lines are skipped.</summary>

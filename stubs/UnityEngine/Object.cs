@@ -71,21 +71,9 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
-		/// <summary>An active scene object by name, or by path "a/b" from a root ("/a/b").</summary>
+		/// <summary>An active scene object by name.</summary>
 		public static GameObject Find(string name)
 		{
-			if (name.Contains('/'))
-			{
-				var path = name.TrimStart('/');
-				int i = path.IndexOf('/');
-				foreach (var g in Engine.objects)
-					if (g.Live && g.transform.parentT == null && g.name == path.Substring(0, i))
-					{
-						var t = g.transform.Find(path.Substring(i + 1));
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
 			foreach (var g in Engine.objects) if (g.Live && g.name == name && g.activeInHierarchy) return g;
 			return null;
 		}
@@ -105,9 +93,8 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		bool on = true;
-		public bool enabled { get => on; set { if (on == value) return; on = value; OnEnabledChanged(); } }
+		public bool enabled { get => on; set { if (on == value) return; on = value; Engine.UpdateState(this); } }
 		internal bool ActiveAndEnabled => on && gameObject.activeInHierarchy;
-		internal virtual void OnEnabledChanged() => Engine.UpdateState(this);
 	}
 
 	public class MonoBehaviour : Behaviour

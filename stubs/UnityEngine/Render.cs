@@ -46,7 +46,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 s = transform.lossyScale, z = sprite == null ? Vector3.zero : (Vector3)sprite.size;
-				return new Bounds(transform.position, new Vector3(System.Math.Abs(z.x * s.x), System.Math.Abs(z.y * s.y), 0));
+				return new Bounds { size = new Vector3(System.Math.Abs(z.x * s.x), System.Math.Abs(z.y * s.y), 0) };
 			}
 		}
 	}

@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static float time => (float)timeD;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 	public struct Touch
 	{
 		public int fingerId;
@@ -24,15 +24,14 @@ namespace UnityEngine
 	/// <summary>The mouse as the host sets it; button edges last one frame; no touches.</summary>
 	public static class Input
 	{
-		internal static bool held, down, up;
+		internal static bool down, up;
 		public static Vector3 mousePosition { get; internal set; }
 		public static bool GetMouseButtonDown(int button) => button == 0 && down;
 		public static bool GetMouseButtonUp(int button) => button == 0 && up;
-		public static bool GetMouseButton(int button) => button == 0 && held;
 		public static int touchCount => 0;
-		public static Touch[] touches => new Touch[0];
+		public static Touch[] touches => Array.Empty<Touch>();
 		internal static void EndFrame() { down = up = false; }
-		internal static void Reset() { held = down = up = false; mousePosition = Vector3.zero; }
+		internal static void Reset() { down = up = false; mousePosition = Vector3.zero; }
 	}
 
 	public enum ScreenOrientation { Portrait = 1, AutoRotation = 5 }
@@ -48,7 +47,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage { Chinese = 6, English = 10, Indonesian = 20, Japanese = 22, Korean = 23, Spanish = 34, ChineseSimplified = 40, ChineseTraditional = 41 }
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	/// <summary>Device settings the host chooses; OpenURL logs "[url] ...".</summary>
 	public static class Application

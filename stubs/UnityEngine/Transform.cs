@@ -37,7 +37,6 @@ namespace UnityEngine
 		}
 
 		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		/// <summary>A child by name, or a path "a/b" of descendants; inactive ones included.</summary>
 		public Transform Find(string path)
 		{
