@@ -32,8 +32,8 @@ public class L : MonoBehaviour {
 		/// </summary>
 		private static string[] taniJP = {"万","億","兆","京","a","b","c","d","e","f","g","h","i","j","k","l","m","n","o","p","q","r","s","t","u","v","w","x","y","z","aa","ab","ac","ad","ae","af"};
 		/// <summary>
-		/// Index 0 follows the first 10000 step. In Tani and TaniA, later indexes follow each
-		/// further 1000 step.
+		/// One suffix per step of 1000. Tani and TaniA put taniEN[k] after the group that sits k+1
+		/// steps up.
 		/// </summary>
 		private static string[] taniEN = {"K","M","B","T","a","b","c","d","e","f","g","h","i","j","k","l","m","n","o","p","q","r","s","t","u","v","w","x","y","z","aa","ab"};
 		
@@ -267,17 +267,17 @@ public class L : MonoBehaviour {
 						}
 						
 						double tOld = t;
-						t/=10000;
-						if(t < 10000){
-								string nStr=""+System.Math.Floor(tOld % 10000.0);
+						t/=1000;
+						if(t < 1000){
+								string nStr=""+System.Math.Floor(tOld % 1000.0);
 								if(nStr == "0"){
 										nStr="";
 								}
 								return System.Math.Floor(t)+"" + taniEN[0] + nStr;
 						}
 						
-						// After the first 10000 step, the English branch divides by 1000. For
-						// 123456789, this gives 12, taniEN[1], 345, taniEN[0].
+						// The English branch divides by 1000 at every step. For 123456789, this
+						// gives 123, taniEN[1], 456, taniEN[0].
 						for (int i = 0; i < 40; i++) {
 								tOld = t;
 								t/=1000;
@@ -405,10 +405,10 @@ public class L : MonoBehaviour {
 						}
 						
 						double tOld = t;
-						t/=10000;
-						if(t < 10000){
+						t/=1000;
+						if(t < 1000){
 								t = System.Math.Floor(t);
-								tOld %= 10000;
+								tOld %= 1000;
 								
 								var numD = (int)System.Math.Log10(tOld)+1;
 								var numD2 = (int)System.Math.Log10(t)+1;
@@ -430,7 +430,7 @@ public class L : MonoBehaviour {
 						}
 						
 						// This branch divides by 1000 at each step, so both groups have at most
-						// three digits. For 123456789, this gives [10,5,4,3,11,2,1].
+						// three digits. For 123456789, this gives [10,6,5,4,11,3,2,1].
 						for (int i = 0; i < 40; i++) {
 								tOld = t;
 								t/=1000;

@@ -146,10 +146,10 @@ public class RuleTests
 		Assert.Equal(new[] { 6, 5, 4, 3, 10, 2, 1 }, L.TaniA(123456));
 		Assert.Equal(new[] { 10, 5, 4, 3, 2, 11, 1 }, L.TaniA(123456789));
 		g.Open("en", wait: 0);
-		// After the first 10000 step the English units step by 1000.
-		Assert.Equal(new[] { "9876", "5K", "12K3456", "12M345K", "1B" }, new[] { 9876.5, 50000, 123456, 123456789, 1e10 }.Select(L.Tani));
-		Assert.Equal(new[] { 6, 5, 4, 3, 10, 2, 1 }, L.TaniA(123456));
-		Assert.Equal(new[] { 10, 5, 4, 3, 11, 2, 1 }, L.TaniA(123456789));
+		// The English units step by 1000 from the first step on.
+		Assert.Equal(new[] { "9876", "10K", "123K456", "12M345K", "1T234B" }, new[] { 9876.5, 10000, 123456, 12345678, 1234567890123 }.Select(L.Tani));
+		Assert.Equal(new[] { 6, 5, 4, 10, 3, 2, 1 }, L.TaniA(123456));
+		Assert.Equal(new[] { 10, 6, 5, 4, 11, 3, 2, 1 }, L.TaniA(123456789));
 	}
 
 	[Fact]
