@@ -248,19 +248,36 @@ public class MainParameMana : MonoBehaviour
 
     public string getInfoData()
     {
+      EnemyFloorManager enemyFloorMana = this.mainC.enemyFloorMana;
+      double enemyDead = 0;
+      for (int i = 0; i < enemyFloorMana.enemyDeadTimes.Length; i++)
+      {
+          enemyDead += enemyFloorMana.enemyDeadTimes[i];
+      }
+      int itemGet = enemyFloorMana.enemyDropItemGetSum;
+      for (int i = 0; i < enemyFloorMana.enemyDropItemGetInfo.Length; i++)
+      {
+          itemGet += enemyFloorMana.enemyDropItemGetInfo[i];
+      }
       string text = string.Empty;
       text = text + L.g("今回") + "\n";
-      text = text + "　" + L.g("コイン") + "\n";
-      text = text + "　" + L.g("プレイ時間") + "\n";
-      text = text + "　" + L.g("モンスター時間") + "\n\n";
+      text = text + "　" + L.g("コイン") + "　" + L.Tani(this.coinRuikei) + "\n";
+      text = text + "　" + L.g("プレイ時間") + "　" + this.timeStr(this.playTime) + "\n";
+      text = text + "　" + L.g("モンスター時間") + "　" + enemyDead + "\n\n";
       text = text + L.g("全世界") + "\n";
-      text = text + "　" + L.g("累計コイン") + "\n";
-      text = text + "　" + L.g("累計プレイ時間") + "\n";
-      text = text + "　" + L.g("召喚した勇者") + "\n";
-      text = text + "　" + L.g("最上階") + "\n";
-      text = text + "　" + L.g("獲得アイテム") + "\n";
-      text = text + "　" + L.g("別世界") + "\n";
+      text = text + "　" + L.g("累計コイン") + "　" + L.Tani(this.coinRuikeiSum + this.coinRuikei) + "\n";
+      text = text + "　" + L.g("累計プレイ時間") + "　" + this.timeStr(this.playTimeSum + this.playTime) + "\n";
+      text = text + "　" + L.g("召喚した勇者") + "　" + this.mainC.myMana.heroMakeSum + "\n";
+      text = text + "　" + L.g("最上階") + "　" + Math.Max(this.mainC.myMana.bestFloorSum, this.mainC.myMana.bestFloor) + "\n";
+      text = text + "　" + L.g("獲得アイテム") + "　" + itemGet + "\n";
+      text = text + "　" + L.g("別世界") + "　" + this.resetTimes + "\n";
       return text;
+    }
+
+    private string timeStr(float t)
+    {
+        TimeSpan span = TimeSpan.FromSeconds(t);
+        return (int)span.TotalHours + ":" + span.Minutes.ToString("00") + ":" + span.Seconds.ToString("00");
     }
 
     public void setSNS(int sns)

@@ -21,7 +21,7 @@ public class MyManager : MonoBehaviour {
 	public int bestFloor;
 	public int bestFloorSum;
 	int heroTimes;
-	int heroMakeSum;
+	public int heroMakeSum;
 	int heroOkTimes;
 	float berserkerKakuritu;
 	[HideInInspector]
@@ -109,8 +109,7 @@ public class MyManager : MonoBehaviour {
 			{
 				float myY = loadMyYArray[ i ];
 				// Saved ids of -1 or below go through the hero overload, which counts toward
-				// heroTimes and heroMakeSum; other ids respawn as timed soldiers with their saved
-				// hp and atk.
+				// heroTimes; other ids respawn as timed soldiers with their saved hp and atk.
 				if( loadMyIDArray[ i ] <= -1 )
 				{
 					makeMy( loadMyIDArray[ i ],
@@ -428,9 +427,6 @@ public class MyManager : MonoBehaviour {
 	}
 	public void makeMy( int id, Vector3 mPos, double hp = 0, double atk = 0, bool se = false ) {
 
-		// heroMakeSum is counted before the checks below, so summons refused for a sealed floor,
-		// the hero limit or a closed floor still add to it.
-		heroMakeSum ++;
 		int heroTimesMax = heroOkTimes;
 		if( skillHeroMutekiOn )
 		{
@@ -517,6 +513,9 @@ public class MyManager : MonoBehaviour {
 			}
 			else
 			{
+			  // Only a newly made hero counts toward heroMakeSum; heroes restored from the save
+			  // come through the branch above.
+			  heroMakeSum ++;
 			  if( se )
 				  seC.syoukan();
 

@@ -330,8 +330,11 @@ public class JobTests
 	[Fact]
 	public void Job13_Options_TogglesSavedWindowsNavigationTapsBlocked()
 	{
-		using var g = Game.Start();
+		using var g = Game.Start(save: new { coinRuikei = 123456.0, coinRuikeiSum = 1e6, playTime = 3725f, playTimeSum = 7200f, enemyDeadTimes = new double[] { 40, 2 },
+			enemyDropItemInfo = new[] { 0, 1 }, enemyDropItemGetInfo = new[] { 0, 1 }, enemyDropItemGetSum = 3, heroMakeSum = 10, bestFloorSum = 30, resetTimes = 2 });
 		const string o = UI + "OptionBack/";
+		// the info window's figure after a label: its line is "　label　figure"
+		string Info(string key) => g.Text(o + "Info/Text").Split('\n').Single(l => l.StartsWith("　" + L.g(key) + "　")).Substring(L.g(key).Length + 2);
 		g.Click(UI + "OptionButton");
 		Assert.True(g.On(o + "Option"));
 		Assert.Contains("allSave START", g.Log.ToString());
@@ -348,6 +351,10 @@ public class JobTests
 		Assert.True(g.On(o + "Info") && !g.On(o + "Option"));
 		g.Wait(0.6f);
 		Assert.StartsWith(L.g("今回"), g.Text(o + "Info/Text"));
+		Assert.Equal(new[] { "12万3456", "42", "112万3456", "10", "30", "4", "2" },
+			new[] { "コイン", "モンスター時間", "累計コイン", "召喚した勇者", "最上階", "獲得アイテム", "別世界" }.Select(Info));
+		Assert.Matches("^1:02:0[5-9]$", Info("プレイ時間"));      // 3725 s and this start's few seconds
+		Assert.Matches("^3:02:0[5-9]$", Info("累計プレイ時間"));
 		g.Click(o + "OK");
 		Assert.True(g.On(o + "Option") && !g.On(o + "Info"));
 		g.Click(o + "Option/CreditButton");
@@ -361,9 +368,14 @@ public class JobTests
 		Assert.False(g.On(UI + "OptionBack"));
 		g.Do(Tap0);
 		Assert.Equal("1/5", g.Text(UI + "Top/Heroes"));
+		g.Do(Tap0, Tap0, Tap0, Tap0, Tap0, Tap0, "wait 5", "quit");   // 7 taps: 5 heroes, 2 refused at the limit; saves 5 s apart
 		g.Open();
 		Assert.False(g.Find("game/Sound/BGMSource").GetComponent<AudioSource>().enabled);
 		Assert.False(g.Find("game/Sound/SESource").GetComponent<AudioSource>().enabled);
+		g.Click(UI + "OptionButton");
+		g.Click(o + "Option/InfoButton");
+		g.Wait(0.6f);
+		Assert.Equal("15", Info("召喚した勇者"));   // neither the refused taps nor the 5 heroes restored count
 	}
 
 	[Fact]
@@ -556,7 +568,7 @@ public class JobTests
 			var row = g.W.L.loc.sheets[0].list.First(p => p.key == "コイン");
 			Assert.Equal(new[] { row.jp, row.en, row.zh, row.zhtw, row.ko, row.es, row.id }[n], g.Text(UI + "Top/CoinLabel"));
 			g.Wait(1);
-			Assert.Equal(n == 0 ? "12万3456" : "12K3456", g.Text(UI + "Top/Coin"));
+			Assert.Equal(n == 0 ? "12万3456" : "123K456", g.Text(UI + "Top/Coin"));
 		}
 	}
 
