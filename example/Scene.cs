@@ -334,8 +334,9 @@ namespace Example
 			hr.buttonLVUP = RowBtn(row, "LvUp", 300, 0); hr.buttonCLVUP = Cmd(hr.buttonLVUP);
 			hr.buttonLVUPImage = hr.imageLVUP = hr.buttonLVUP.GetComponent<Image>();
 			hr.textCost = Txt(hr.buttonLVUP.gameObject, "Cost", 0, -15); hr.textLvUpTitle = Txt(hr.buttonLVUP.gameObject, "Title", 0, 15);
-			hr.buttonLVUP10 = RowBtn(row, "LvUp10", 150, -35, false); hr.buttonCLVUP10 = Cmd(hr.buttonLVUP10);
-			hr.buttonLVUP100 = RowBtn(row, "LvUp100", 150, 35, false); hr.buttonCLVUP100 = Cmd(hr.buttonLVUP100);
+			// x10/x100 belong to the hero part, which the list hides on skill rows
+			hr.buttonLVUP10 = RowBtn(hp, "LvUp10", 210, -25, false); hr.buttonCLVUP10 = Cmd(hr.buttonLVUP10);
+			hr.buttonLVUP100 = RowBtn(hp, "LvUp100", 210, 45, false); hr.buttonCLVUP100 = Cmd(hr.buttonLVUP100);
 			Txt(hr.buttonLVUP10.gameObject, "Label", 0, 0, "=x10"); Txt(hr.buttonLVUP100.gameObject, "Label", 0, 0, "=x100");
 
 			mgu.soldierList = List(mainList, "SoldierList", mg, out ListSoldierContentMane ls, out row);

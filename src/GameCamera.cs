@@ -111,9 +111,8 @@ public class GameCamera : MonoBehaviour {
             kumoFirxtX[i] = Random.Range(80, 260) * sFlag;
             kumoXtime[i] = Random.Range(0, 100f);
             kumoMaxX[i] = Random.Range(18f, 34f);
-            // Replaces this slot with a random renderer from the array; the array is not used
-            // anywhere else in this file.
-            kumoSR[i] = kumoSR[Random.Range(0, kumoSR.Length)];
+            // Each cloud shows a random one of the cloud sprites.
+            kumoSR[i].sprite = kumoSP[Random.Range(0, kumoSP.Length)];
 
             Vector3 scale = kumo[i].localScale;
             scale.x = scale.y = Random.Range(0.95f, 1.6f);
@@ -410,7 +409,7 @@ public class GameCamera : MonoBehaviour {
                 kumoXtime[i] = Random.Range(0, 100f);
                 kumoMaxX[i] = Random.Range(18f, 34f);
                 temp.y = camY + Random.Range(700, 900) * tInt;
-                kumoSR[i] = kumoSR[Random.Range(0, kumoSR.Length)];
+                kumoSR[i].sprite = kumoSP[Random.Range(0, kumoSP.Length)];
 
                 Vector3 scale = kumo[i].localScale;
                 scale.x = scale.y = Random.Range(0.95f, 1.6f);

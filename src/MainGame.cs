@@ -208,6 +208,9 @@ public class MainGame : MonoBehaviour
 		
 		mainParaMana.save2();
 		myMana.save2();
+		// Levels bought in the last 2 s are not written by ParameMane's timer yet.
+		ES2.Save(parameMane.heroSkillLV, "heroSkillLV");
+		ES2.Save(parameMane.lvMy, "lvMy");
 		Debug.Log("allSave END");
 		savealltime=5f;
 	}

@@ -57,7 +57,7 @@ public class MainParameMana : MonoBehaviour
             {
                 break;
             }
-            if (this.versionStr[i] == string.Empty)
+            if (string.IsNullOrEmpty(this.versionStr[i]))
             {
                 this.versionStr[i] = "1.0.9";
                 ES2.Save<string>(this.versionStr, "versionStr");

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class MyManager : MonoBehaviour {
-	const float skillTibiYuusyaTimeMax = 60;
+	const float skillTibiYuusyaTimeMax = 100;
 	int mySyuTimesMax;
 	public float item6KaitanSpeed = 1;
 	public double item7BaersakaNouryoku = 1;
@@ -693,7 +693,7 @@ public class MyManager : MonoBehaviour {
 		if( skillTibiYuusyaiOn )
 		{
 			skillTibiYuusyaTime += Time.deltaTime;
-			// The mini hero skill switches itself off after skillTibiYuusyaTimeMax (60) seconds
+			// The mini hero skill switches itself off after skillTibiYuusyaTimeMax (100) seconds
 			// and spawns on the highest floor reached.
 			if( skillTibiYuusyaTime < skillTibiYuusyaTimeMax )
 			{

@@ -115,7 +115,6 @@ public class ParameMane : MonoBehaviour {
         }
 
         lvMy = new int[mySyuTimesMax];
-        ES2.Save(lvMy, "lvMy");
         lvMyParame = new dataMyPrame[mySyuTimesMax];
 
         for (int i = 0; i < mySyuTimesMax-1; i++)
@@ -128,6 +127,7 @@ public class ParameMane : MonoBehaviour {
         // forward.
         tOnLvMy = 0;
         myLvUpItem25Senyou();
+        ES2.Save(lvMy, "lvMy");
     } // gameReset //
 
     /// <summary>
@@ -255,7 +255,7 @@ public class ParameMane : MonoBehaviour {
     public void myLvUpItem25Senyou()
     {
         // Item 25 gives one free level to each of the first itemLv soldier types; it adds to lvMy
-        // without cost or save.
+        // without cost or save, so its caller saves lvMy.
         int itemLv = (int)kakeraParaMana.getPara(25);
         for (int id = 0; id < itemLv; id++)
         {

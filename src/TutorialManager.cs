@@ -73,6 +73,8 @@ public class TutorialManager : MonoBehaviour {
 			doneCount++;
 		} else {
 			objRT.position = new Vector3(-9999f, 110f, 0f);
+			// The bubble is placed again when its condition comes back.
+			mode = 0;
 		}
 
 		if (doneCount == 2) {

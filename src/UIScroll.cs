@@ -225,11 +225,15 @@ public class UIScroll : MonoBehaviour
                 Vector3 mPos = Input.mousePosition;
 
                 Vector3 tPosD = -(mPos - tMousePos[0]);
-                // Unlike touch, the mouse path caps only the positive direction.
+                // As with touch, the move is capped at one row height in both directions.
                 moveY = tPosD.y;
                 if (moveY > contentH)
                 {
                     moveY = contentH;
+                }
+                if (moveY < -contentH)
+                {
+                    moveY = -contentH;
                 }
 
                 tMousePos[0] = mPos;

@@ -102,8 +102,8 @@ public class ZikkouSkillManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Rebuilds button state from skillOn after loading. A skill that was active when saved has its
-    /// effect applied again. Skills at level 0 are locked and reset to state 0.
+    /// Rebuilds button state from skillOn after loading. A skill that was active when saved (state 1,
+    /// or 4 when a recovery is pending) has its effect applied again. Skills at level 0 are locked and reset to state 0.
     /// </summary>
     public void settingActiveSkill()
     {
@@ -125,7 +125,7 @@ public class ZikkouSkillManager : MonoBehaviour
                     // A newly learned skill becomes ready.
                     skillOn[i] = 3;
                 }
-                if (skillOn[i] == 1)
+                if (skillOn[i] == 1 || skillOn[i] == 4)
                 {
                     skillButton[i].interactable = true;
                      Color a=a100;

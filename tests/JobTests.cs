@@ -113,16 +113,16 @@ public class JobTests
 	{
 		using var g = Game.Start(save: new { coin = 1e15, heroSkillLV = Game.SkillLv((0, 41)) });
 		g.Click(UI + "Bottom/HeroButton");
-		Assert.True(g.On(Hero + "Row#0/LvUp10") && g.On(Hero + "Row#0/LvUp100"));
+		Assert.True(g.On(Hero + "Row#0/Hero/LvUp10") && g.On(Hero + "Row#0/Hero/LvUp100"));
 		g.Click(Hero + "Row#0/LvUp");
 		Assert.Equal("42", g.Text(Hero + "Row#0/LV"));
 		g.Click(Hero + "Row#0");   // pressing a row previews the next level's gain for a while
 		Assert.StartsWith("<color=#66DDFF>+", g.Text(Hero + "Row#0/Hero/PHP"));
 		g.Wait(2);
 		Assert.Equal("", g.Text(Hero + "Row#0/Hero/PHP"));
-		g.Click(Hero + "Row#0/LvUp10");
+		g.Click(Hero + "Row#0/Hero/LvUp10");
 		Assert.Equal("50", g.Text(Hero + "Row#0/LV"));
-		g.Click(Hero + "Row#0/LvUp100");
+		g.Click(Hero + "Row#0/Hero/LvUp100");
 		Assert.Equal("100", g.Text(Hero + "Row#0/LV"));
 		Assert.Equal(100, g.W.Parame.getHeroLvUpStat().lv);
 		// Skill 2 (seal) is hidden until skill 1 is learned, and needs best floor 20.
@@ -133,6 +133,9 @@ public class JobTests
 		Assert.Equal(L.g("モンスター封印"), g.Text(Hero + "Row#2/Name"));
 		Assert.StartsWith("<color=#FF8888>", g.Text(Hero + "Row#2/Skill/Zyouken"));
 		Assert.False(g.Button(Hero + "Row#2/LvUp").interactable);
+		for (int i = 0; i < 6; i++) g.Do("drag 400 50 400 350 0.3");
+		Assert.NotEqual(0, g.W.MainUI.heroList.GetComponent<UIScroll>().getContentListID()[0]);
+		Assert.False(g.On(Hero + "Row#0/Hero/LvUp10") || g.On(Hero + "Row#0/Hero/LvUp100"));   // the hero's x10/x100 go with its part
 		g.Click(UI + "MainList/Close");
 		g.Do(Tap0);
 		Assert.Equal("1/7", g.Text(UI + "Top/Heroes"));   // skill 1: 7 heroes at once
@@ -228,12 +231,16 @@ public class JobTests
 		Assert.Equal(L.Tani(gain), g.Text(UI + "Top/Coin"));
 		Assert.Equal("20", g.Text("CrystalBack/Crystal"));   // 10 crystals spent
 		Assert.Equal(20, g.Stored<int>("crystal"));
-		g.Click(Shop + "Row#1/Buy");   // fairies: 0.1 s apart on the best floor for 60 s
+		g.Click(Shop + "Row#1/Buy");   // fairies: 0.1 s apart on the best floor for 100 s
 		g.Wait(1);
 		Assert.InRange(Units().Count(m => m.on && m.myID == -2 && m.currentFloorNum == 4), 5, 10);
 		g.Click(Shop + "Row#1/Buy");
 		Assert.Equal(L.g("使用中です"), g.Text(UI + "Warning"));   // not again while they come
 		Assert.Equal(10, g.Stored<int>("crystal"));
+		g.Wait(90);
+		Assert.True(g.W.Units.isSkillDowahuOn());
+		g.Wait(10);
+		Assert.False(g.W.Units.isSkillDowahuOn());
 		g.Click(Shop + "Row#3/Buy");
 		Assert.True(g.On(UI + "OptionBack/Support"));
 		g.Click(UI + "OptionBack/OK");
@@ -318,13 +325,17 @@ public class JobTests
 		Assert.Equal("0/5", g.Text(UI + "Top/Heroes"));
 		g.Do(Tap0, Tap0, "wait 1");
 		var before = Units().Where(m => m.on).OrderBy(m => m.transform.position.x).ToArray();
-		g.Do("quit");
+		double cost = g.W.Parame.getSkillParame(0).coinNextCost;
+		g.Click(UI + "Bottom/HeroButton");
+		g.Click(Hero + "Row#0/LvUp");
+		g.Do("quit");   // at once: the quit saves the level with the coins
 		g.Open(wait: 0.8f);
 		Assert.Equal("2/5", g.Text(UI + "Top/Heroes"));
 		var after = Units().Where(m => m.on).OrderBy(m => m.transform.position.x).ToArray();
 		Assert.Equal(before.Select(m => (m.myID, m.currentFloorNum, m.hp)), after.Select(m => (m.myID, m.currentFloorNum, m.hp)));
 		Assert.InRange(after[0].transform.position.x - before[0].transform.position.x, -30, 0);
-		Assert.Equal(497, g.Coins);
+		Assert.Equal(3, g.W.Parame.heroSkillLV[0]);
+		Assert.Equal(497 - cost, g.Coins);
 	}
 
 	[Fact]
@@ -402,7 +413,7 @@ public class JobTests
 		Assert.True(g.Stored<double[]>("enemyMakeTimesSum")[0] >= 12 && g.W.Floors.enemyMakeTimes[0] < 12);   // lifetime spawns
 		Assert.Equal(7, g.Stored<int>("crystal"));
 		Assert.Equal(25, g.W.Items.getItemID[0]);
-		Assert.Equal(1, g.W.Parame.lvMy[0]);   // item 25: a free level for the first soldier type
+		Assert.True(g.W.Parame.lvMy[0] == 1 && g.Stored<int[]>("lvMy")[0] == 1);   // item 25: a free level for the first soldier type, saved
 		Assert.True(g.Button(UI + "Bottom/ShopButton").interactable);
 	}
 
@@ -447,6 +458,9 @@ public class JobTests
 		Assert.Equal(30 * 128, cam.position.y, 3);   // up to the best floor
 		Assert.All(g.Find("game/Background").transform.Cast<Transform>().Where(t => t.name == "Cloud"),
 			c => Assert.InRange(c.position.y, cam.position.y - 920, cam.position.y + 920));   // clouds come back around the view
+		var clouds = g.W.Camera.kumo.Select(c => c.GetComponent<SpriteRenderer>().sprite).ToArray();
+		Assert.All(clouds, c => Assert.Contains(c, g.W.Camera.kumoSP));
+		Assert.NotEqual(g.W.Camera.kumoSP, clouds);   // each cloud takes a random picture
 		for (int i = 0; i < 15; i++) g.Do("drag 400 100 400 1100 0.2");
 		g.Wait(2);
 		Assert.Equal(70, cam.position.y, 3);
@@ -474,6 +488,10 @@ public class JobTests
 		Assert.Equal(-100, sc.contentViewRT.localPosition.y, 1);
 		Assert.Contains(0, sc.getContentListID());
 		Assert.Equal(L.g("勇者"), g.Text(Hero + "Row#" + System.Array.IndexOf(sc.getContentListID(), 0) + "/Name"));
+		// a flick moves at most one row a frame, so the recycled rows keep their places
+		g.Do("drag 400 10 400 380 0.016", "drag 400 10 400 380 0.016", "wait 2");
+		Assert.All(sc.getContentListID().Select((id, i) => (id, g.Find(Hero + "Row#" + i))), x =>
+			Assert.True(x.Item2.activeSelf && x.Item2.transform.localPosition.y == -140 * x.id));   // each list id in its own place
 	}
 
 	[Fact]
@@ -519,6 +537,18 @@ public class JobTests
 		Assert.True(g.WaitFor(() => g.W.Floors.activeFloorMax > 1, 60));
 		Assert.Equal(L.g("勇者をレベルアップしよう！"), g.Text(UI + "Tutorial/Text"));
 		Assert.False(g.Button(UI + "Bottom/ShopButton").interactable);
+		g.Open(save: new { bestFloor = 2, coin = 16.0, heroSkillLV = Game.SkillLv((0, 2)) });
+		var bubble = g.Find(UI + "Tutorial").transform;
+		Assert.Equal(L.g("兵士を獲得しよう！"), g.Text(UI + "Tutorial/Text"));
+		Assert.True(bubble.position.x > 0);
+		g.Click(UI + "Bottom/HeroButton");
+		g.Click(Hero + "Row#0/LvUp");   // under 15 coins the bubble goes off screen
+		g.Click(UI + "MainList/Close");
+		g.Wait(0.1f);
+		Assert.True(bubble.position.x < 0);
+		Assert.True(g.WaitFor(() => { g.Do(Tap0); return g.W.Params.coinIsUP(15); }, 60, 0.2f));
+		g.Wait(0.1f);
+		Assert.True(bubble.position.x > 0);   // and comes back with them
 		g.Open(save: new { resetTimes = 1 });
 		Assert.Null(g.Find(UI + "Tutorial"));
 		Assert.True(g.Button(UI + "Bottom/ItemButton").interactable);

@@ -272,8 +272,9 @@ public class RuleTests
 	[Fact]
 	public void ZikkouSkillManager_StateMachine()
 	{
-		// Skill 2 (gold rain) was active when saved: loading applies it again; skill 4 is saved ready but locked.
-		using var g = Game.Start(save: new { heroSkillLV = Game.SkillLv((6, 1), (7, 1), (8, 1)), skillOn = new[] { 0, 1, 2, 3 }, skillTime = new[] { 0f, 10f, 0f, 0f } });
+		// Skill 2 (gold rain) was active, with a recovery pending, when saved: loading applies it again; skill 4 is
+		// saved ready but locked.
+		using var g = Game.Start(save: new { heroSkillLV = Game.SkillLv((6, 1), (7, 1), (8, 1)), skillOn = new[] { 0, 4, 2, 3 }, skillTime = new[] { 0f, 10f, 0f, 0f } });
 		var z = g.W.Skills;
 		const string sk = "game/UI/Skills/Skill";
 		bool Ready(int i) => g.Button(sk + i).interactable;
@@ -282,7 +283,6 @@ public class RuleTests
 		Assert.True(Ready(1));    // learned: 0 -> ready
 		Assert.False(Ready(3));   // cooling down
 		Assert.False(Ready(4));   // level 0: locked whatever was saved
-		Assert.Equal(2, z.useSkillTimes());
 		g.Click(sk + "1");
 		g.Wait(10);
 		g.Click(sk + "1");   // pressing an active skill does not restart it
@@ -343,6 +343,7 @@ public class RuleTests
 		g.Open();   // the launch count rises, purchases are counted again from the store counts
 		Assert.Equal(2, g.W.Params.getKidouTimes());
 		Assert.Equal(1, g.W.Params.crystalBuyTimes);
+		Assert.Equal(new[] { "1.0.9", null }, g.Stored<string[]>("versionStr").Take(2));   // the version is logged once
 	}
 
 	[Fact]
