@@ -144,6 +144,9 @@ public class DamegeText : MonoBehaviour {
 			sr.sprite = num[n];
 			sr.color = c;
 		}
+		for(int i=len;i<num19.Length;i++){
+			num19[i].SetActive(false);
+		}
 		Vector3 scale = transform.localScale;
 		tl = scale.x;
 		// Starts at 1.4 times the base scale. The first Update step overrides this.

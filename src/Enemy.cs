@@ -433,9 +433,8 @@ public class Enemy : MonoBehaviour {
 				SpriteRenderer src = spriteRenderer;
 				Color sprColer = src.color;
 				float toumeidoVec;
-				// Color is taken from the signed x scale, so a mirrored enemy gets negative
-				// channels, which clamp to black, while an unmirrored one darkens as it shrinks.
-				sprColer.r = toumeidoVec = vec.x;
+				// Color follows the height, so every enemy, mirrored or not, darkens as it shrinks.
+				sprColer.r = toumeidoVec = vec.y;
 				sprColer.g = toumeidoVec = toumeidoVec;
 				sprColer.b = toumeidoVec;
 				src.color = sprColer;

@@ -197,7 +197,7 @@ public class EnemyFloorManager : MonoBehaviour
         return floorA[floor];
     }
     /// <summary>
-    /// Builds floors in batches up to max + 20 and records that limit in makaedFloor. Calls below
+    /// Builds floors in batches up to max + 20 (at most the last floor in the data) and records that limit in makaedFloor. Calls below
     /// the limit do nothing. For example, the first call setFloor(40) builds indices 0 to 59 and
     /// sets makaedFloor to 60. The next build starts one below the old limit, and the null check
     /// skips anything already built.
@@ -214,7 +214,7 @@ public class EnemyFloorManager : MonoBehaviour
         makaedFloor = max;
         Transform parTr = floorObjLayer.transform;
 
-        for (int i = a; i < max; i++)
+        for (int i = a; i < max && i < floorMaxTimes; i++)
         {
             if (floorA[i] != null)
                 continue;

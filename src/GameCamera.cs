@@ -137,6 +137,7 @@ public class GameCamera : MonoBehaviour {
         sPos.y = 800;
         startAnime.transform.position = sPos;
         resetAnimeOn = true;
+        resetAnimeTime = 0;
         Color tempC = startAnimeSP.color;
         tempC.r = 1;
         tempC.g = 1;
@@ -231,7 +232,7 @@ public class GameCamera : MonoBehaviour {
                 }
                 else if (tTouchOn)
                 {
-                    if (t.phase == TouchPhase.Canceled)
+                    if (t.phase == TouchPhase.Canceled || t.phase == TouchPhase.Ended)
                     {
                         tTouchOn = false;
                     }

@@ -118,8 +118,9 @@ public class KakeraParameMane : MonoBehaviour
 			float rand = floor*0.0008f+Random.Range(0f,0.06f);
 			if(rand>0.999f){rand=0.999f;}
 			// rand stays below 1, so rand2 stays below setMax. If every item is at max, rand2
-			// equals setMax and the index is out of range.
+			// equals setMax and is held at the last item.
 			int rand2=maxCount+(int)((setMax-maxCount) * Random.Range(0f,rand));
+			if(rand2>=setMax){rand2=setMax-1;}
 			
 			getItem_LvUpItem(setItemID[rand2]);
 			return getDataFromItemID(setItemID[rand2]);

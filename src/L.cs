@@ -313,7 +313,7 @@ public class L : MonoBehaviour {
 								
 								// The digit count comes from Log10. For 345, it gives 3 and the
 								// result [5,4,3].
-								var numD = (int)System.Math.Log10(t)+1;
+								var numD = (int)System.Math.Log10(System.Math.Max(t,1))+1;
 								
 								int[] nN = new int[numD];
 								for (int i = 0; i < numD; i++) {
@@ -332,7 +332,7 @@ public class L : MonoBehaviour {
 								t = System.Math.Floor(t);
 								tOld %= 10000;
 								
-								var numD = (int)System.Math.Log10(tOld)+1;
+								var numD = tOld < 1 ? 0 : (int)System.Math.Log10(tOld)+1;
 								var numD2 = (int)System.Math.Log10(t)+1;
 								
 								var rNum = numD+1+numD2;
@@ -353,7 +353,7 @@ public class L : MonoBehaviour {
 						
 						// The array begins with the low group's suffix code 10+i, then its digits,
 						// then 11+i, then the top digits. In Japanese, 123456789 gives
-						// [10,5,4,3,2,11,1].
+						// [10,5,4,3,2,11,1]; 100000000 gives [11,1].
 						for (int i = 0; i < 40; i++) {
 								tOld = t;
 								t/=10000;
@@ -361,19 +361,19 @@ public class L : MonoBehaviour {
 										t = System.Math.Floor(t);
 										tOld = System.Math.Floor(tOld % 10000);
 										
-										var numD = (int)System.Math.Log10(tOld)+1;
+										var numD = tOld < 1 ? 0 : (int)System.Math.Log10(tOld)+1;
 										var numD2 = (int)System.Math.Log10(t)+1;
 										
-										// Adds one slot for each of the two suffix codes.
-										var rNum = numD+1+numD2+1;
+										// Adds one slot for each suffix code; a zero low group has neither digits nor code.
+										var rNum = numD+1+numD2+(numD > 0 ? 1 : 0);
 										
 										int[] nN = new int[rNum];
 										
 										int j = 0;
 										
-										nN[j++] = 10 + i;
+										if(numD > 0){ nN[j++] = 10 + i; }
 										
-										for (; j < numD+1; j++) {
+										for (int k = 0; k < numD; k++, j++) {
 												nN[j] = (int)(tOld % 10);
 												tOld/=10;
 										}
@@ -393,7 +393,7 @@ public class L : MonoBehaviour {
 						if(t < 10000){
 								t = System.Math.Floor(t);
 								
-								var numD = (int)System.Math.Log10(t)+1;
+								var numD = (int)System.Math.Log10(System.Math.Max(t,1))+1;
 								
 								int[] nN = new int[numD];
 								for (int i = 0; i < numD; i++) {
@@ -410,7 +410,7 @@ public class L : MonoBehaviour {
 								t = System.Math.Floor(t);
 								tOld %= 1000;
 								
-								var numD = (int)System.Math.Log10(tOld)+1;
+								var numD = tOld < 1 ? 0 : (int)System.Math.Log10(tOld)+1;
 								var numD2 = (int)System.Math.Log10(t)+1;
 								
 								var rNum = numD+1+numD2;
@@ -438,18 +438,18 @@ public class L : MonoBehaviour {
 										t = System.Math.Floor(t);
 										tOld = System.Math.Floor(tOld % 1000);
 										
-										var numD = (int)System.Math.Log10(tOld)+1;
+										var numD = tOld < 1 ? 0 : (int)System.Math.Log10(tOld)+1;
 										var numD2 = (int)System.Math.Log10(t)+1;
 										
-										var rNum = numD+1+numD2+1;
+										var rNum = numD+1+numD2+(numD > 0 ? 1 : 0);
 										
 										int[] nN = new int[rNum];
 										
 										int j = 0;
 										
-										nN[j++] = 10 + i;
+										if(numD > 0){ nN[j++] = 10 + i; }
 										
-										for (; j < numD+1; j++) {
+										for (int k = 0; k < numD; k++, j++) {
 												nN[j] = (int)(tOld % 10);
 												tOld/=10;
 										}

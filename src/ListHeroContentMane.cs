@@ -230,11 +230,12 @@ public class ListHeroContentMane : ExtendsListContentMane {
 
 	
 	/// <summary>
-	/// No off-timer is set here, so the preview stays while the button is held.
+	/// The off-timer is cleared here, so the preview stays while the button is held.
 	/// </summary>
 	public void buttonDown(int listID){
 		uiScrollC.buttonDown();
 		nextStatOnFunc(listID);
+		nextStatOffTime[listID] = 0.0f;
 	}
 
 	public void lvUpButtonDown(int listID){

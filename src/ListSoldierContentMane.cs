@@ -149,6 +149,7 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 	public void buttonDown(int listID) {
 		uiScrollC.buttonDown();
 		nextStatOnFunc(listID);
+		nextStatOffTime[listID]=0f;
 	}
 
 	/// <summary>

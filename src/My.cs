@@ -456,6 +456,7 @@ void animeDead()
     {
         skillDopingSpeedBairitu = 1;
         skillDoping = false;
+        setSpeed();
         Color temp = spriteRenderer.color;
         temp.r = 1f;
 

@@ -51,13 +51,13 @@ public class ParameMane : MonoBehaviour {
         setSkillPrameStat(6, true);
         setSkillPrameStat(7, true);
 
-        // All soldiers are rebuilt without the total, then the hero once, so item bonuses reach
-        // both.
-        for (int id = 0; id < mySyuTimesMax; id++)
+        // All soldiers are rebuilt, the last one with the total, which then rebuilds the hero, so
+        // item bonuses reach both and the skill 10 share of soldier attack.
+        for (int id = 0; id < mySyuTimesMax - 1; id++)
         {
             setMyPrameStat(id, false);
         }
-        setHeroPrameStat(true);
+        setMyPrameStat(mySyuTimesMax - 1);
     } // updateItem //
 
     /// <summary>

@@ -68,7 +68,7 @@ public class Sns : MonoBehaviour {
 		}else{
 			str += "[Android]"  +"\n"+urlAndroid+"\n";
 			str += "[iPhone]" +"\n"+urliOS;
-			url += WWW.EscapeURL(str, Encoding.Unicode);
+			url += WWW.EscapeURL(str, Encoding.UTF8);
 		}
 		openURL (url);
 	}

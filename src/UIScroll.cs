@@ -170,7 +170,7 @@ public class UIScroll : MonoBehaviour
                 default:
                     if (tTouchOn[fingerId])
                     {
-                        if(t.phase == TouchPhase.Ended)
+                        if(t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                         {
                             tTouchOn[fingerId] = false;
                             break;

@@ -44,7 +44,7 @@ public class VideoPlay : MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
-
+				objectName = name;
 
 		}
 

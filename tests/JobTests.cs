@@ -171,7 +171,8 @@ public class JobTests
 	public void Job07_RareItem_ChestItemWindowBonusList()
 	{
 		var marks = new int[300]; marks[1] = 1;   // floor 2 carries an item
-		using var g = Game.Start(save: new { enemyDropItemInfo = marks, resetTimes = 1 });
+		var lvMy = new int[20]; lvMy[0] = 1;   // skill 10 adds a share of the soldiers' attack, which item 2 raises too
+		using var g = Game.Start(save: new { enemyDropItemInfo = marks, resetTimes = 1, lvMy, heroSkillLV = Game.SkillLv((10, 1)) });
 		double atk = g.W.Parame.getHeroLvUpStat().atk;
 		g.Do(Tap0, Tap0);
 		Assert.True(g.WaitFor(() => GameObject.Find("enemyObj").transform.Cast<Transform>().Any(e => e.Find("dropItem(Clone)") != null && e.position.y > 100), 60));
@@ -194,7 +195,7 @@ public class JobTests
 	[Fact]
 	public void Job08_ActiveSkill_StartActiveCooldownReady_Saved()
 	{
-		using var g = Game.Start(save: new { heroSkillLV = Game.SkillLv((6, 1)) });
+		using var g = Game.Start(save: new { heroSkillLV = Game.SkillLv((0, 50), (6, 1)) });
 		const string s1 = UI + "Skills/Skill1";
 		Assert.True(g.Button(s1).interactable);
 		Assert.False(g.Button(UI + "Skills/Skill2").interactable);
@@ -205,7 +206,13 @@ public class JobTests
 		g.Do("quit");
 		g.Open();   // restored while active
 		Assert.Matches("^0:(1|2[0-2])", g.Text(s1 + "/Time"));
-		g.Wait(30);
+		g.Do(Tap0, Tap0, Tap0);
+		var boosted = new System.Collections.Generic.Dictionary<My, float>();
+		Assert.True(g.WaitFor(() => { if (!g.Text(s1 + "/Time").StartsWith("0:")) return true; boosted = Units().Where(u => u.on).ToDictionary(u => u, u => u.speed); return false; }, 30, 1 / 60f));
+		float bai = 1 + g.W.Parame.getSkillParame(6).i2 * 0.01f;
+		Assert.NotEmpty(boosted);
+		Assert.All(Units().Where(u => u.on && boosted.ContainsKey(u)), u => Assert.Equal(boosted[u] / bai, u.speed, 2));   // doping ends: own speed again
+		g.Wait(9);
 		Assert.False(g.Button(s1).interactable);
 		Assert.Matches("^9:[45]", g.Text(s1 + "/Time"));
 		g.Wait(570);
@@ -415,6 +422,10 @@ public class JobTests
 		Assert.Equal(25, g.W.Items.getItemID[0]);
 		Assert.True(g.W.Parame.lvMy[0] == 1 && g.Stored<int[]>("lvMy")[0] == 1);   // item 25: a free level for the first soldier type, saved
 		Assert.True(g.Button(UI + "Bottom/ShopButton").interactable);
+		g.Wait(10);
+		g.W.Params.skillReset();   // the next new world (as YesNoWindow/Yes) shows the start picture again before it fades
+		g.Wait(0.3f);
+		Assert.Equal(1f, g.W.Camera.startAnimeSP.color.a);
 	}
 
 	[Fact]
@@ -434,6 +445,9 @@ public class JobTests
 		g.Do(Tap0);
 		Assert.Equal("0/7", g.Text(UI + "Top/Heroes"));
 		Assert.Equal(L.g("封印した階には召喚できませ！"), g.Text(UI + "Warning"));
+		g.Open(save: new { bestFloor = 1200, heroSkillLV = Game.SkillLv((1, 1), (2, 117)) });   // floors up to the last in the data
+		Assert.DoesNotContain("[exception]", g.Log.ToString());
+		Assert.NotNull(g.W.Floors.getFloor(1199));
 	}
 
 	[Fact]
@@ -505,6 +519,12 @@ public class JobTests
 		Assert.Contains("[url] twitter://post?message=", g.Log.ToString());
 		g.Wait(3.5f);   // no app: the web intent follows
 		Assert.Contains("[url] https://twitter.com/intent/tweet?", g.Log.ToString());
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		g.NewLog();
+		g.Click(s + "Twitter");
+		Assert.StartsWith(L.g("勇者の塔") + "\n[Android]", System.Web.HttpUtility.UrlDecode(g.NewLog().Split("message=")[1], System.Text.Encoding.UTF8));
+		Application.platform = RuntimePlatform.Android;
+		g.Wait(3.5f);
 		g.Do("pause", "resume");
 		Assert.Equal(5, g.Stored<int>("crystal"));
 		g.Click(s + "Twitter");

@@ -145,11 +145,14 @@ public class RuleTests
 		Assert.Equal(new[] { 5, 4, 3 }, L.TaniA(345));
 		Assert.Equal(new[] { 6, 5, 4, 3, 10, 2, 1 }, L.TaniA(123456));
 		Assert.Equal(new[] { 10, 5, 4, 3, 2, 11, 1 }, L.TaniA(123456789));
+		// Zero and a zero lower group show as Tani shows them: 0, 5万, 1億.
+		Assert.Equal(new[] { new[] { 0 }, new[] { 10, 5 }, new[] { 11, 1 } }, new[] { 0, 50000, 1e8 }.Select(L.TaniA));
 		g.Open("en", wait: 0);
 		// The English units step by 1000 from the first step on.
 		Assert.Equal(new[] { "9876", "10K", "123K456", "12M345K", "1T234B" }, new[] { 9876.5, 10000, 123456, 12345678, 1234567890123 }.Select(L.Tani));
 		Assert.Equal(new[] { 6, 5, 4, 10, 3, 2, 1 }, L.TaniA(123456));
 		Assert.Equal(new[] { 10, 6, 5, 4, 11, 3, 2, 1 }, L.TaniA(123456789));
+		Assert.Equal(new[] { new[] { 10, 0, 5 }, new[] { 12, 1 } }, new[] { 50000, 1e9 }.Select(L.TaniA));   // 50K, 1B
 	}
 
 	[Fact]
