@@ -23,9 +23,11 @@ public sealed class Game : IDisposable
 
 	public Game() { Dir = Path.Combine(Path.GetTempPath(), "tower-tests", Guid.NewGuid().ToString("N")); Directory.CreateDirectory(Dir); }
 
+	/// <summary>Hero and skill levels for the heroSkillLV save key: the hero at 1, the given ids at their levels.</summary>
+	public static int[] SkillLv(params (int id, int lv)[] s) { var a = new int[13]; a[0] = 1; foreach (var (id, lv) in s) a[id] = lv; return a; }
+
 	/// <summary>Builds the scene in a new save folder (seeded with the stored values of save, an object whose
 	/// properties are ES2 keys), then runs wait seconds of game time (3 s: past the staged start-up).</summary>
-	public static int[] SkillLv(params (int id, int lv)[] s) { var a = new int[13]; a[0] = 1; foreach (var (id, lv) in s) a[id] = lv; return a; }
 	public static Game Start(string lang = "ja", object save = null, float wait = 3) => new Game().Open(lang, save, wait);
 
 	/// <summary>A launch on this save folder (a relaunch drops the old scene, as when the app is killed).

@@ -7,7 +7,6 @@ using Xunit;
 
 public class RuleTests
 {
-
 	[Fact]
 	public void ParameMane_HeroStatsAndCosts()
 	{
