@@ -584,8 +584,8 @@ public class ParameMane : MonoBehaviour {
         int lvUP = lv + 1;
         int lvMae = lv - 1;
 
-        int max = 0;
-        int backColor = 0;
+        int zyoukeni1 = 0;
+        int maxlv = 0;
 
         double coin = 0;
         float i1 = -1, i2 = -1;
@@ -606,15 +606,15 @@ public class ParameMane : MonoBehaviour {
         {
             i1 = lv * 10;
             if (lv == 0) { i1 = 0; }
-            max = 16 + lv * 10;
-            backColor = 6;
-            if (max < 20)
+            zyoukeni1 = 16 + lv * 10;
+            maxlv = 6;
+            if (zyoukeni1 < 20)
             {
-                max = 20;
+                zyoukeni1 = 20;
             }
             // Cost is twelve times the coin value of the floor the next seal reaches, never below
             // floor 20.
-            coin = enemyFloorMane.getCoin(max, 0, false, false) * 12f;
+            coin = enemyFloorMane.getCoin(zyoukeni1, 0, false, false) * 12f;
         }
         else if (contenID == 12) /* モンスター自動封印 */
         {
@@ -622,9 +622,9 @@ public class ParameMane : MonoBehaviour {
             if (lv == 0) { i1 = 0; }
             if (lv == 0)
             {
-                max = 66;
+                zyoukeni1 = 66;
             }
-            backColor = 7;
+            maxlv = 7;
             coin = enemyFloorMane.getCoin(66 + lv * 5 + (19 + lv / 2) * lv * lv, 0, false, false) * 12f;
         }
         else if (contenID == 3) /* バーサーカー */
@@ -646,8 +646,8 @@ public class ParameMane : MonoBehaviour {
             i1 = ((int)(i1*100))*0.01f;
             if (lv == 0) { i1 = 0; }
             coin = System.Math.Pow(28, lvUP) * 100 + 7200 + 490000;
-            if (lv == 0) { max = 50 ; }
-            backColor = 31;
+            if (lv == 0) { zyoukeni1 = 50 ; }
+            maxlv = 31;
         }
         else if (contenID == 4) /* 育成速度 */
         {
@@ -668,7 +668,7 @@ public class ParameMane : MonoBehaviour {
                 i1 = 20 + (lv - 27) * 0.2f;
             }
             coin = System.Math.Pow(30, lvUP) * 2000 - 10000;
-            backColor = 53;
+            maxlv = 53;
         }
         else if (contenID == 5) /* 帝国 */
         {
@@ -695,14 +695,14 @@ public class ParameMane : MonoBehaviour {
             }
             if (lv == 0) { i1 = i2 = 0; }
             coin = System.Math.Pow(5 + lv, lvUP) * 2000 + 10000;
-            if (lv == 0) { max = 30; }
+            if (lv == 0) { zyoukeni1 = 30; }
         }
         else if (contenID == 7) /* 金の雨 */
         {
             i1 = 100f + lvMae * 10f * item9Skill2;
             if (lv == 0) { i1 = 0; }
             coin = System.Math.Pow(6 + lv, lvUP) * 150000 + 100000;
-            if (lv == 0) { max = 70; }
+            if (lv == 0) { zyoukeni1 = 70; }
         }
         else if (contenID == 8) /* ワープ */
         {
@@ -718,8 +718,8 @@ public class ParameMane : MonoBehaviour {
             }
             if (lv == 0) { i1 = 0; }
             coin = System.Math.Pow(12 + lv, lvUP) * 50000000;
-            if (lv == 0) { max = 100; }
-            backColor = 17;
+            if (lv == 0) { zyoukeni1 = 100; }
+            maxlv = 17;
         }
         else if (contenID == 9) /* 究極召喚 */
         {
@@ -727,18 +727,18 @@ public class ParameMane : MonoBehaviour {
             i2 = 10f + lvMae * 1f;
             if (lv == 0) { i1 = i2 = 0; }
             coin = System.Math.Pow(8 + lv + lv * lv * 0.3, lvUP) * 50000000000;
-            if (lv == 0) { max = 400; }
+            if (lv == 0) { zyoukeni1 = 400; }
         }
         else if (contenID == 11) /* 別世界 */
         {
             i1 = i2 = 0;
             coin = 10000000000000;
-            if (lv == 0) { max = 500; }
+            if (lv == 0) { zyoukeni1 = 500; }
         }
 
         // 3は現在の値、今から上がる値、その上がる値になるコスト
         SkillParame p = new SkillParame();
-        p.setPrame(contenID, lvNow, i1, i2, coin, max, backColor);
+        p.setPrame(contenID, lvNow, i1, i2, coin, zyoukeni1, maxlv);
 
         return p;
     }
