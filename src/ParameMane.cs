@@ -998,15 +998,15 @@ public class ParameMane : MonoBehaviour {
         float bai2 = 1 + (s5.i2 * 0.01f);
 
         SkillParame s10 = getSkillParame(10);
-        float s10Tik = 1f + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(29) * 0.01f;
-        float s10IN = 1f + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(30) * 0.01f;
+        float itemHpBai = 1f + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(29) * 0.01f;
+        float itemAtkBai = 1f + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(30) * 0.01f;
         float p21Down = 1 - kakeraParaMana.getPara(21) * 0.01f;
         float p3Speed = 1 + kakeraParaMana.getPara(3) * 0.01f;
 
-        stat.hp = hp * bai1 * s10Tik;
+        stat.hp = hp * bai1 * itemHpBai;
         // Skill 10 adds i1 percent of the summed attack of all unlocked soldier types to hero
         // attack.
-        stat.atk = atk * bai2 *s10IN + (allatk * s10.i1 * 0.01f);
+        stat.atk = atk * bai2 *itemAtkBai + (allatk * s10.i1 * 0.01f);
         stat.speed = speed * p3Speed;
         // Item 21 lowers the hero upgrade cost by its value in percent; the result is floored to
         // whole coins.
@@ -1183,15 +1183,15 @@ public class ParameMane : MonoBehaviour {
         float bai2 = 1 + (s5.i2 * 0.01f);
         float bai3 = 1 - s4.i1 * 0.01f;
 
-        float s10Tik = 1f + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(29) * 0.01f;
-        float s10IN = 1f + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(30) * 0.01f;
+        float itemHpBai = 1f + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(29) * 0.01f;
+        float itemAtkBai = 1f + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(30) * 0.01f;
         float p22Down = 1 - kakeraParaMana.getPara(22) * 0.01f;
         float p3Speed = 1 + kakeraParaMana.getPara(3) * 0.01f;
         float p4Bai = 1 - kakeraParaMana.getPara(4) * 0.01f;
 
 
-        data.hp = hp * bai1 * s10Tik;
-        data.atk = atk * bai2 * s10IN;
+        data.hp = hp * bai1 * itemHpBai;
+        data.atk = atk * bai2 * itemAtkBai;
         data.speed = speed * p3Speed;
         // Skill 4 and item 4 each cut the spawn interval by their percentage.
         data.addTime = addTime * bai3 * p4Bai;
