@@ -994,8 +994,8 @@ public class ParameMane : MonoBehaviour {
         if (speed > 240) { speed = speed * 0.5f + 120f; }
         if (speed > 250) { speed = 250; }
         SkillParame s5 = getSkillParame(5);
-        float bai1 = 1 + (s5.i1 * 0.01f);
-        float bai2 = 1 + (s5.i2 * 0.01f);
+        float s5HpBai = 1 + (s5.i1 * 0.01f);
+        float s5AtkBai = 1 + (s5.i2 * 0.01f);
 
         SkillParame s10 = getSkillParame(10);
         float itemHpBai = 1f + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(29) * 0.01f;
@@ -1003,10 +1003,10 @@ public class ParameMane : MonoBehaviour {
         float p21Down = 1 - kakeraParaMana.getPara(21) * 0.01f;
         float p3Speed = 1 + kakeraParaMana.getPara(3) * 0.01f;
 
-        stat.hp = hp * bai1 * itemHpBai;
+        stat.hp = hp * s5HpBai * itemHpBai;
         // Skill 10 adds i1 percent of the summed attack of all unlocked soldier types to hero
         // attack.
-        stat.atk = atk * bai2 *itemAtkBai + (allatk * s10.i1 * 0.01f);
+        stat.atk = atk * s5AtkBai *itemAtkBai + (allatk * s10.i1 * 0.01f);
         stat.speed = speed * p3Speed;
         // Item 21 lowers the hero upgrade cost by its value in percent; the result is floored to
         // whole coins.
@@ -1179,9 +1179,9 @@ public class ParameMane : MonoBehaviour {
 
         SkillParame s5 = getSkillParame(5);
         SkillParame s4 = getSkillParame(4);
-        float bai1 = 1 + (s5.i1 * 0.01f);
-        float bai2 = 1 + (s5.i2 * 0.01f);
-        float bai3 = 1 - s4.i1 * 0.01f;
+        float s5HpBai = 1 + (s5.i1 * 0.01f);
+        float s5AtkBai = 1 + (s5.i2 * 0.01f);
+        float s4TimeBai = 1 - s4.i1 * 0.01f;
 
         float itemHpBai = 1f + kakeraParaMana.getPara(1) * 0.01f + kakeraParaMana.getPara(29) * 0.01f;
         float itemAtkBai = 1f + kakeraParaMana.getPara(2) * 0.01f + kakeraParaMana.getPara(30) * 0.01f;
@@ -1190,11 +1190,11 @@ public class ParameMane : MonoBehaviour {
         float p4Bai = 1 - kakeraParaMana.getPara(4) * 0.01f;
 
 
-        data.hp = hp * bai1 * itemHpBai;
-        data.atk = atk * bai2 * itemAtkBai;
+        data.hp = hp * s5HpBai * itemHpBai;
+        data.atk = atk * s5AtkBai * itemAtkBai;
         data.speed = speed * p3Speed;
         // Skill 4 and item 4 each cut the spawn interval by their percentage.
-        data.addTime = addTime * bai3 * p4Bai;
+        data.addTime = addTime * s4TimeBai * p4Bai;
         data.coinNextCost = System.Math.Floor(coin * p22Down);
         return data;
     }
