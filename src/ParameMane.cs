@@ -1167,12 +1167,12 @@ public class ParameMane : MonoBehaviour {
         float lBai = lv + 1;
         // Speed bonus grows with level but ever more slowly. Example: level 100 gives
         // floor(100/15+0.05) = 6.
-        float ld34 = UnityEngine.Mathf.Floor(lBai / (10f + lBai * 0.05f) + 0.05f);
-        speed = param.Speed + ld34;
+        float lvBonus = UnityEngine.Mathf.Floor(lBai / (10f + lBai * 0.05f) + 0.05f);
+        speed = param.Speed + lvBonus;
         // Speed gain is capped at +25 and addTime reduction at 10% of the base values.
         if (speed > param.Speed + 25f) { speed = param.Speed + 25f; }
 
-        addTime = param.AddTime - ld34 * 0.1f;
+        addTime = param.AddTime - lvBonus * 0.1f;
         if (addTime < param.AddTime*0.9f) { addTime = param.AddTime * 0.9f; }
 
         coin = param.CoinP1 * bairitu * pw + param.CoinP2;
