@@ -103,13 +103,13 @@ public class MainParameMana : MonoBehaviour
     /// </summary>
     public double getID()
     {
-        double num = ES2Load.LoadDouble(0.0, "playerID");
-        if (num == 0.0)
+        double playerID = ES2Load.LoadDouble(0.0, "playerID");
+        if (playerID == 0.0)
         {
-            num = (double)this.IDtoUnixTime(DateTime.Now) * 100000.0 + (double)UnityEngine.Random.Range(0, 99999);
-            ES2.Save<double>(num, "playerID");
+            playerID = (double)this.IDtoUnixTime(DateTime.Now) * 100000.0 + (double)UnityEngine.Random.Range(0, 99999);
+            ES2.Save<double>(playerID, "playerID");
         }
-        return num;
+        return playerID;
     }
 
     private double IDtoUnixTime(DateTime dateTime)
@@ -137,14 +137,14 @@ public class MainParameMana : MonoBehaviour
     /// </summary>
     public double getParentTimeSa()
     {
-        double num = ES2Load.LoadDouble(0.0, "saveTime");
-        double num2 = this.toUnixTime(DateTime.Now);
-        double result = num2 - num;
-        if (num == 0.0)
+        double saveTime = ES2Load.LoadDouble(0.0, "saveTime");
+        double nowTime = this.toUnixTime(DateTime.Now);
+        double result = nowTime - saveTime;
+        if (saveTime == 0.0)
         {
             result = 0.0;
         }
-        ES2.Save<double>(num2, "saveTime");
+        ES2.Save<double>(nowTime, "saveTime");
         return result;
     }
 
@@ -194,15 +194,15 @@ public class MainParameMana : MonoBehaviour
 
     public int getNotGetItemTimes()
     {
-        int num = 0;
+        int times = 0;
         for (int i = 0; i < 100; i++)
         {
             if (this.notGetItemData[i] != 0)
             {
-                num++;
+                times++;
             }
         }
-        return num;
+        return times;
     }
 
     public void getOnGetItem()
@@ -213,8 +213,8 @@ public class MainParameMana : MonoBehaviour
         {
             if (this.notGetItemData[i] != 0)
             {
-                ItemParame itemIDFromFloorLevel = this.kakeraParaMana.getItemIDFromFloorLevel(this.notGetItemData[i]);
-                this.windowUIMana.onTakarabakoWindow(L.g("アイテムを獲得しました！"), itemIDFromFloorLevel.name, itemIDFromFloorLevel.setumei + "\n" + itemIDFromFloorLevel.prmae, this.skillTounokakeraGraMane.item[itemIDFromFloorLevel.itemID]);
+                ItemParame item = this.kakeraParaMana.getItemIDFromFloorLevel(this.notGetItemData[i]);
+                this.windowUIMana.onTakarabakoWindow(L.g("アイテムを獲得しました！"), item.name, item.setumei + "\n" + item.prmae, this.skillTounokakeraGraMane.item[item.itemID]);
                 this.notGetItemData[i] = 0;
                 break;
             }
