@@ -92,7 +92,7 @@ public class MainParameMana : MonoBehaviour
     /// </summary>
     public void save2()
     {
-        ES2.Save<float>((this.playTime), "playTime");
+        ES2.Save<float>(this.playTime, "playTime");
         ES2.Save<double>(this.toUnixTime(DateTime.Now), "saveTime");
         ES2.Save<double>(this.coinRuikei, "coinRuikei");
     }
@@ -106,7 +106,7 @@ public class MainParameMana : MonoBehaviour
         double playerID = ES2Load.LoadDouble(0.0, "playerID");
         if (playerID == 0.0)
         {
-            playerID = (double)this.IDtoUnixTime(DateTime.Now) * 100000.0 + (double)UnityEngine.Random.Range(0, 99999);
+            playerID = this.IDtoUnixTime(DateTime.Now) * 100000.0 + UnityEngine.Random.Range(0, 99999);
             ES2.Save<double>(playerID, "playerID");
         }
         return playerID;
@@ -128,7 +128,7 @@ public class MainParameMana : MonoBehaviour
 
     public DateTime FromUnixTime(long unixTime)
     {
-        return this.UnixEpoch.AddSeconds((double)unixTime);
+        return this.UnixEpoch.AddSeconds(unixTime);
     }
 
     /// <summary>
