@@ -53,13 +53,13 @@ public class MainParameMana : MonoBehaviour
         // versions, nothing is added.
         for (int i = 0; i < 150; i++)
         {
-            if (this.versionStr[i] == "1.0.9")
+            if (this.versionStr[i] == currentVar)
             {
                 break;
             }
             if (string.IsNullOrEmpty(this.versionStr[i]))
             {
-                this.versionStr[i] = "1.0.9";
+                this.versionStr[i] = currentVar;
                 ES2.Save<string>(this.versionStr, "versionStr");
                 break;
             }
