@@ -217,22 +217,22 @@ public class KakeraParameMane : MonoBehaviour
 
 	public ItemParame getData(int listContentID)
 	{
-		int dp=getItemID[listContentID];
+		int itemID=getItemID[listContentID];
 		// An empty slot shows item 0.
-		if(dp==-1){dp=0;}
+		if(itemID==-1){itemID=0;}
 		// The cached entry is reused only while its level matches the current level, so a level-up
 		// rebuilds the text.
-		if(lvItemParame[dp]!=null && lvItemParame[dp].lv==itemIDLV[dp])
+		if(lvItemParame[itemID]!=null && lvItemParame[itemID].lv==itemIDLV[itemID])
 		{
-			return lvItemParame[dp];
+			return lvItemParame[itemID];
 		}
 		else
 		{
-			DataItem.Param para = dataItem.param[dp];
+			DataItem.Param para = dataItem.param[itemID];
 			
-			ItemParame t = new ItemParame(dp,itemIDLV[dp],para.plusPara,para.plusPara2,para.prameAfterStr);
+			ItemParame t = new ItemParame(itemID,itemIDLV[itemID],para.plusPara,para.plusPara2,para.prameAfterStr);
 			setShopStrData(t);
-			lvItemParame[dp]=t;
+			lvItemParame[itemID]=t;
 			return t;
 		}
 	}
