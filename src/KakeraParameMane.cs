@@ -71,7 +71,7 @@ public class KakeraParameMane : MonoBehaviour
 				
 			
 			int [] setItemID = new int [setMax];
-			float [] setFloor = new float[setMax];
+			float [] setWeight = new float[setMax];
 			float tMax=0f;
 			int maxCount=0;
 			for(int i=0;i<setMax;i++)
@@ -80,31 +80,31 @@ public class KakeraParameMane : MonoBehaviour
 				DataItem.Param item=dataItem.param[i];
 				// Items at max level get -1 so the sort moves them to the front, and maxCount then
 				// skips them.
-				if(item.max<=itemLv && item.max!=0){setItemID[i]=i; setFloor[i]=-1f;maxCount++;}
+				if(item.max<=itemLv && item.max!=0){setItemID[i]=i; setWeight[i]=-1f;maxCount++;}
 				else
 				{
 					float a=item.droprank;
 					float b=item.droprank2;
 					// Example: droprank 1, droprank2 2, level 3 gives 1 + 1 * (1 + 3) = 5. Higher
 					// level raises the weight and pushes the item later in the sort.
-					float tt = a+(0.5f+a*0.5f)*(1f+b*0.5f*itemLv);
-					if(tt>tMax)
+					float weight = a+(0.5f+a*0.5f)*(1f+b*0.5f*itemLv);
+					if(weight>tMax)
 					{
-						tMax=tt;
+						tMax=weight;
 					}
 					setItemID[i]=i; 
-					setFloor[i]=tt;
+					setWeight[i]=weight;
 				}
 			}
 			for(int i=0;i<setMax;i++)
 			{
 				for(int i2=i;i2<setMax;i2++)
 				{
-					if(setFloor[i]>setFloor[i2])
+					if(setWeight[i]>setWeight[i2])
 					{
-						float temp = setFloor[i2];
-						setFloor[i2] = setFloor[i];
-						setFloor[i] = temp;
+						float temp = setWeight[i2];
+						setWeight[i2] = setWeight[i];
+						setWeight[i] = temp;
 						
 						int temp2 = setItemID[i2];
 						setItemID[i2] = setItemID[i];
