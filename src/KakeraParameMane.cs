@@ -189,7 +189,7 @@ public class KakeraParameMane : MonoBehaviour
 		return 0;
 	}
 	
-	private void setShopStrData(ItemParame t)
+	private void setItemStrData(ItemParame t)
 	{
 		int itemID = t.itemID;
 		string name=string.Empty;
@@ -231,7 +231,7 @@ public class KakeraParameMane : MonoBehaviour
 			DataItem.Param para = dataItem.param[itemID];
 			
 			ItemParame t = new ItemParame(itemID,itemIDLV[itemID],para.plusPara,para.plusPara2,para.prameAfterStr);
-			setShopStrData(t);
+			setItemStrData(t);
 			lvItemParame[itemID]=t;
 			return t;
 		}
@@ -248,7 +248,7 @@ public class KakeraParameMane : MonoBehaviour
 			DataItem.Param para = dataItem.param[itemID];
 			
 			ItemParame t = new ItemParame(itemID,itemIDLV[itemID],para.plusPara,para.plusPara2,para.prameAfterStr);
-			setShopStrData(t);
+			setItemStrData(t);
 			lvItemParame[itemID]=t;
 			return t;
 		}
