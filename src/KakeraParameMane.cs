@@ -134,16 +134,16 @@ public class KakeraParameMane : MonoBehaviour
 	private void getItem_LvUpItem(int itemID)
 	{
 		int length=getItemID.Length;
-		int check=-1;
+		int ownedSlot=-1;
 		for(int i=0;i<length;i++)
 		{
 			if(getItemID[i]==itemID)
 			{
-				check=i;break;
+				ownedSlot=i;break;
 			}
 		}
 			
-		if(check==-1)
+		if(ownedSlot==-1)
 		{
 			for(int i=0;i<length;i++)
 			{
