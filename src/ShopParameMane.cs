@@ -65,8 +65,8 @@ public class ShopParameMane : MonoBehaviour {
 		} else if (id == 1) {
 			name = L.g("妖精召喚");
 			setumei = L.g("100秒間、妖精を最上階で大量に召喚する");
-			dataMyPrame pp = parameMana.getHeroLvUpStat ();
-			setumei = setumei + "\nHP : " +1 +", " +L.g("攻撃力") +" : " +L.Tani(pp.atk * 5d + 1000);
+			dataMyPrame heroStat = parameMana.getHeroLvUpStat ();
+			setumei = setumei + "\nHP : " +1 +", " +L.g("攻撃力") +" : " +L.Tani(heroStat.atk * 5d + 1000);
 			daiyaCost = 10;
 		} else if (id == 2) {
 			name = L.g("スキル回復");
