@@ -292,7 +292,7 @@ public class ParameMane : MonoBehaviour {
         int contentID = t.contentID;
 
         string strName = string.Empty;
-        string n = string.Empty;
+        string strSetumei = string.Empty;
         string strPrame = string.Empty;
         string strZouken = string.Empty;
 
@@ -306,7 +306,7 @@ public class ParameMane : MonoBehaviour {
             backColor = 0;
 
             strName = L.g("召喚");
-            n = L.g("同時に") + "\n";
+            strSetumei = L.g("同時に") + "\n";
 
             strPrame = L.g("勇者の数") + " : [0]";
         }
@@ -314,13 +314,13 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 0;
             strName = L.g("モンスター封印");
-            n = L.g("封印した");
+            strSetumei = L.g("封印した");
             strPrame = L.g("階数") + " : [0]";
             strZouken = L.g("条件") + " : " + L.g("最上階が[0]以上");
             if (getSkillParame(1).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* 自動封印 */
@@ -328,13 +328,13 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 0;
             strName = L.g("モンスター自動封印");
-            n = L.g("最上階レベルに");
+            strSetumei = L.g("最上階レベルに");
             strPrame = L.g("自動") + " : [0]";
             strZouken = L.g("条件") + " : " + L.g("最上階が[0]以上");
             if (getSkillParame(2).lv <= 4)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* バーサーカー */
@@ -343,13 +343,13 @@ public class ParameMane : MonoBehaviour {
             backColor = 0;
             strName = L.g("勇者バーサーカー");
 
-            n = L.g("能力が大幅に");
+            strSetumei = L.g("能力が大幅に");
             strPrame = L.g("出現確率") + " : [0]%";
             strZouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
             if (getSkillParame(2).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* 育成速度 */
@@ -357,7 +357,7 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 0;
             strName = L.g("育成速度");
-            n = L.g("兵士の出現速度が増加") + "\n";
+            strSetumei = L.g("兵士の出現速度が増加") + "\n";
             strPrame = L.g("出現速度") + " : [0]%";
         }
         /* パワーアップ */
@@ -365,12 +365,12 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 0;
             strName = L.g("パワーアップ");
-            n = L.g("勇者と兵士のHPと攻撃力が増加") + "\n";
+            strSetumei = L.g("勇者と兵士のHPと攻撃力が増加") + "\n";
             strPrame = "HP : [0]%, " + L.g("攻撃力") + " : [1]%";
             if (getSkillParame(4).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* 名声 */
@@ -378,12 +378,12 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 0;
             strName = L.g("名声");
-            n = L.g("全兵士の攻撃力に") + "\n";
+            strSetumei = L.g("全兵士の攻撃力に") + "\n";
             strPrame = L.g("増加率") + " : [0]%";
             if (getSkillParame(5).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* ドーピング */
@@ -391,7 +391,7 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 2;
             strName = L.g("スキル ドーピング");
-            n = L.g("一定時間、兵士の出現速度と");
+            strSetumei = L.g("一定時間、兵士の出現速度と");
 
             strPrame = L.g("出現速度") + " : [0]%, " + L.g("移動速度") + " : [1]%";
             strZouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
@@ -401,13 +401,13 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 2;
             strName = L.g("スキル 金の雨");
-            n = L.g("一定時間、敵の落とす獲得コイン");
+            strSetumei = L.g("一定時間、敵の落とす獲得コイン");
             strPrame = L.g("増加率") + " : [0]%";
             strZouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
             if (getSkillParame(6).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* ワープ */
@@ -415,13 +415,13 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 2;
             strName = L.g("スキル ワープ");
-            n = L.g("一定時間、兵士を最上階に");
+            strSetumei = L.g("一定時間、兵士を最上階に");
             strPrame = L.g("ワープ確率") + " : [0]%";
             strZouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
             if (getSkillParame(7).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* 究極召喚 */
@@ -429,14 +429,14 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 2;
             strName = L.g("スキル 究極召喚");
-            n = L.g("一定時間、兵士を最上階に");
-            n = L.g("一定時間、同時に召喚できる数が");
+            strSetumei = L.g("一定時間、兵士を最上階に");
+            strSetumei = L.g("一定時間、同時に召喚できる数が");
             strPrame = L.g("増加同時召喚数") + " : [0], " + L.g("1秒毎の召喚数") + " : [1]";
             strZouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
             if (getSkillParame(8).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
         /* 別世界 */
@@ -444,13 +444,13 @@ public class ParameMane : MonoBehaviour {
         {
             backColor = 2;
             strName = L.g("別世界");
-            n = L.g("装備アイテムを引き継ぎ");
+            strSetumei = L.g("装備アイテムを引き継ぎ");
             strPrame = string.Empty;
             strZouken = L.g("条件") + " : " + L.g("勇者が[0]LV以上");
             if (getSkillParame(9).lv == 0)
             {
                 strName = "? ? ? ?";
-                n = strZouken = strPrame = string.Empty;
+                strSetumei = strZouken = strPrame = string.Empty;
             }
         }
 
@@ -462,7 +462,7 @@ public class ParameMane : MonoBehaviour {
         }
         t.backColor = backColor;
         t.name = strName;
-        t.setumei = n;
+        t.setumei = strSetumei;
         t.prmae = strPrame.Replace("[0]", t.i1 + "");
         // zyoukeni1 0 means no unlock condition, and the text is cleared.
         if (t.zyoukeni1 != 0)
