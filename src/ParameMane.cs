@@ -948,13 +948,13 @@ public class ParameMane : MonoBehaviour {
             else
             {
                 // From level 1999 on, each thousand-level band moves the range up by 2. Example:
-                // lv=2500 gives ppp=1, minBai 10, aaMin 1999.
-                double ppp = (int)(lvd / 1000f) - 1;
-                if (ppp < 0) { ppp = 0; }
-                minBai = 8f + ppp * 2f;
-                maxBai = 10.2 + ppp * 2f;
-                aaMin = 999f + ppp * 1000f;
-                aaMax = 1998f + ppp * 1000f;
+                // lv=2500 gives band=1, minBai 10, aaMin 1999.
+                double band = (int)(lvd / 1000f) - 1;
+                if (band < 0) { band = 0; }
+                minBai = 8f + band * 2f;
+                maxBai = 10.2 + band * 2f;
+                aaMin = 999f + band * 1000f;
+                aaMax = 1998f + band * 1000f;
             }
             bairitu = minBai + ((lvd - aaMin) / (aaMax - aaMin)) * (maxBai - minBai);
         }
@@ -1135,12 +1135,12 @@ public class ParameMane : MonoBehaviour {
             }
             else
             {
-                double ppp = (int)(ld / 1000f) - 1;
-                if (ppp < 0) { ppp = 0; }
-                minBai = 3.6 + ppp * 0.8;
-                maxBai = 4.6 + ppp * 0.8;
-                aaMin = 999f + ppp * 1000f;
-                aaMax = 1998f + ppp * 1000f;
+                double band = (int)(ld / 1000f) - 1;
+                if (band < 0) { band = 0; }
+                minBai = 3.6 + band * 0.8;
+                maxBai = 4.6 + band * 0.8;
+                aaMin = 999f + band * 1000f;
+                aaMax = 1998f + band * 1000f;
             }
 
             bairitu = minBai + ((ld - aaMin) / (aaMax - aaMin)) * (maxBai - minBai);
