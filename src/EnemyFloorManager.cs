@@ -51,7 +51,7 @@ public class EnemyFloorManager : MonoBehaviour
     public int enemyDropItemGetSum;
 
     public DataFloor dataFloor;
-    private int[] floatEnemyTimes;
+    private int[] floorEnemyTimes;
 
     [HideInInspector]
     public int floorMaxTimes;
@@ -114,12 +114,12 @@ public class EnemyFloorManager : MonoBehaviour
 
     #region 初期化関数
     /// <summary>
-    /// Must run before firstInit2, which reads floorMaxTimes and fills floatEnemyTimes.
+    /// Must run before firstInit2, which reads floorMaxTimes and fills floorEnemyTimes.
     /// </summary>
     public void firstInit()
     {
         floorMaxTimes = dataFloor.param.Count;
-        floatEnemyTimes = new int[floorMaxTimes];
+        floorEnemyTimes = new int[floorMaxTimes];
         floorOnEnemy = new bool[floorMaxTimes];
     }
     public void firstInit2()
@@ -131,14 +131,14 @@ public class EnemyFloorManager : MonoBehaviour
         floorObjLayer.name = "floorObj";
 
         // Each jagged row is sized by that floor's EnemyTimes. Every per-slot loop below reads
-        // floatEnemyTimes[i] to stay within those bounds.
+        // floorEnemyTimes[i] to stay within those bounds.
         enemyTime = new float[floorMaxTimes][];
         enemyObjOn = new bool[floorMaxTimes][];
         enemyObj = new GameObject[floorMaxTimes][];
         enemyObjC = new Enemy[floorMaxTimes][];
         for (int i = 0; i < floorMaxTimes; i++)
         {
-            int eneTime = floatEnemyTimes[i] = dataFloor.param[i].EnemyTimes;
+            int eneTime = floorEnemyTimes[i] = dataFloor.param[i].EnemyTimes;
             enemyTime[i] = new float[eneTime];
             enemyObjOn[i] = new bool[eneTime];
             enemyObj[i] = new GameObject[eneTime];
@@ -472,7 +472,7 @@ public class EnemyFloorManager : MonoBehaviour
     {
         for (int i = 0; i < activeFloorMax; i++)
         {
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             for (int j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
@@ -485,7 +485,7 @@ public class EnemyFloorManager : MonoBehaviour
         for (int i = 0; i < activeFloorMin; i++)
         {
             floorOnEnemy[i] = false;
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             for (int j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
@@ -519,7 +519,7 @@ public class EnemyFloorManager : MonoBehaviour
 
         for (int i = 0; i < floorMaxTimes; i++)
         {
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             enemyObj[i] = new GameObject[eneTime];
             for (var j = 0; j < eneTime; j++)
             {
@@ -606,7 +606,7 @@ public class EnemyFloorManager : MonoBehaviour
 
         enemyMakeTimes[floor]++;
 
-        var enemyNum = floatEnemyTimes[floor];
+        var enemyNum = floorEnemyTimes[floor];
         var dir = 1;
         if (floor % 2 == 1) { dir = -1; }
         // Enemies stand 10 units above their floor's base line.
@@ -715,7 +715,7 @@ public class EnemyFloorManager : MonoBehaviour
                 
         if (enemyDropItemInfo[floor]==1)
         {
-            var enemyNum = floatEnemyTimes[floor];
+            var enemyNum = floorEnemyTimes[floor];
             if (enemyNum - 1 == eneNum && enemyDropItemGetInfo[floor] == 0)
             {
                 enemyDropItemGetInfo[floor] = 1;
@@ -756,7 +756,7 @@ public class EnemyFloorManager : MonoBehaviour
     /// </summary>
     public void deadEnemyAndNotDeadMy(int floor, int eneNum)
     {
-        if (activeFloorMax <= floor + 2 && floatEnemyTimes[floor] - 1 == eneNum)
+        if (activeFloorMax <= floor + 2 && floorEnemyTimes[floor] - 1 == eneNum)
         {
             activeFloorMax = floor + 2;
             if (setAutoActiveFloorMin != 0)
@@ -792,7 +792,7 @@ public class EnemyFloorManager : MonoBehaviour
         skillOugonka = true;
         for (int i = activeFloorMin; i < activeFloorMax; i++)
         {
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             for (int j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
@@ -807,7 +807,7 @@ public class EnemyFloorManager : MonoBehaviour
         skillOugonka = false;
         for (int i = activeFloorMin; i < activeFloorMax; i++)
         {
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             for (int j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
@@ -844,7 +844,7 @@ public class EnemyFloorManager : MonoBehaviour
         for (int i = 0; i < activeFloorMin; i++)
         {
             floorOnEnemy[i] = false;
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             for (int j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
@@ -870,7 +870,7 @@ public class EnemyFloorManager : MonoBehaviour
         for (var i = activeFloorMin; i < activeFloorMax; i++)
         {
             bool down = false;
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             for (var j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
@@ -890,7 +890,7 @@ public class EnemyFloorManager : MonoBehaviour
     {
         for (var i = activeFloorMin; i < activeFloorMax; i++)
         {
-            int eneTime = floatEnemyTimes[i];
+            int eneTime = floorEnemyTimes[i];
             if (myFloorTiems[i] == 0)
             {
                 for (var j = 0; j < eneTime; j++)
@@ -949,7 +949,7 @@ public class EnemyFloorManager : MonoBehaviour
         {
             for (int i = activeFloorMin; i < activeFloorMax; i++)
             {
-                int eneTime = floatEnemyTimes[i];
+                int eneTime = floorEnemyTimes[i];
                 for (var j = 0; j < eneTime; j++)
                 {
                     if (enemyObjOn[i][j])
