@@ -606,11 +606,11 @@ public class EnemyFloorManager : MonoBehaviour
 
         enemyMakeTimes[floor]++;
 
-        var enemyNum = floorEnemyTimes[floor];
+        var eneTime = floorEnemyTimes[floor];
         var dir = 1;
         if (floor % 2 == 1) { dir = -1; }
         // Enemies stand 10 units above their floor's base line.
-        var pos = new Vector2(setPos[enemyNum - 1][eneNum], 128 * floor - 10);
+        var pos = new Vector2(setPos[eneTime - 1][eneNum], 128 * floor - 10);
         pos.x *= -dir;
 
         var e = Instantiate(PEne, pos, Quaternion.identity) as GameObject;
@@ -619,7 +619,7 @@ public class EnemyFloorManager : MonoBehaviour
         enemyObj[floor][eneNum] = e;
 
         // Only the last slot of a marked floor carries the item, and only until it is collected.
-        bool kancho = enemyDropItemInfo[floor] == 1 && enemyNum - 1 == eneNum
+        bool kancho = enemyDropItemInfo[floor] == 1 && eneTime - 1 == eneNum
             && enemyDropItemGetInfo[floor] == 0;
         if (kancho)
         {
@@ -715,8 +715,8 @@ public class EnemyFloorManager : MonoBehaviour
                 
         if (enemyDropItemInfo[floor]==1)
         {
-            var enemyNum = floorEnemyTimes[floor];
-            if (enemyNum - 1 == eneNum && enemyDropItemGetInfo[floor] == 0)
+            var eneTime = floorEnemyTimes[floor];
+            if (eneTime - 1 == eneNum && enemyDropItemGetInfo[floor] == 0)
             {
                 enemyDropItemGetInfo[floor] = 1;
                 mainParaMana.setNotGetItem(floor);
