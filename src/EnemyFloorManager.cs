@@ -167,18 +167,18 @@ public class EnemyFloorManager : MonoBehaviour
     }
     private void Start()
     {
-        bool itemten = true;
+        bool noDropItem = true;
         // Only the first 300 entries are checked. If none of them is marked, a new drop layout is
         // rolled for this run.
         for (var i = 0; i < 300; i++)
         {
             if (enemyDropItemInfo[i] == 1)
             {
-                itemten = false;
+                noDropItem = false;
                 break;
             }
         }
-        if (itemten)
+        if (noDropItem)
         {
             enemyDropItemSet();
         }
@@ -733,18 +733,18 @@ public class EnemyFloorManager : MonoBehaviour
         }
         else
         {
-            bool notDelay = false;
+            bool delayed = false;
             for (var i = 0; i < 25; i++)
             {
                 if (delayCoinTime[i] == 0)
                 {
                     delayCoin[i] = coin;
                     delayCoinTime[i] = 0.7f;
-                    notDelay = true;
+                    delayed = true;
                     break;
                 }
             }
-            if (!notDelay)
+            if (!delayed)
                 mainParaMana.setCoinP(coin);
         }
     }
@@ -869,17 +869,17 @@ public class EnemyFloorManager : MonoBehaviour
     {
         for (var i = activeFloorMin; i < activeFloorMax; i++)
         {
-            bool down = false;
+            bool hasEnemy = false;
             int eneTime = floorEnemyTimes[i];
             for (var j = 0; j < eneTime; j++)
             {
                 if (enemyObjOn[i][j])
                 {
-                    down = true;
+                    hasEnemy = true;
                     break;
                 }
             }
-            floorOnEnemy[i] = down;
+            floorOnEnemy[i] = hasEnemy;
         }
     }
     /// <summary>
