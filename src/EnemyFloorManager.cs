@@ -207,14 +207,14 @@ public class EnemyFloorManager : MonoBehaviour
         if (max < makaedFloor)
             return;
 
-        int a = makaedFloor - 1;
-        if (a < 0)
-            a = 0;
+        int start = makaedFloor - 1;
+        if (start < 0)
+            start = 0;
         max = max + 20;
         makaedFloor = max;
         Transform parTr = floorObjLayer.transform;
 
-        for (int i = a; i < max && i < floorMaxTimes; i++)
+        for (int i = start; i < max && i < floorMaxTimes; i++)
         {
             if (floorA[i] != null)
                 continue;
