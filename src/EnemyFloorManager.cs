@@ -375,7 +375,7 @@ public class EnemyFloorManager : MonoBehaviour
         enemyDropItemInfo[119 + Random.Range(0, 2) * 10] = 1;
         enemyDropItemInfo[149] = 1;
         enemyDropItemInfo[159 + Random.Range(0, 3) * 10] = 1;
-        int check = 0;
+        int randomItems = 0;
         // From floor 200 upward, every tenth floor is cleared and then rolled again, so a higher
         // floor count never keeps stale marks.
         for (int i = 200; i < floorMaxTimes; i += 10)
@@ -406,9 +406,9 @@ public class EnemyFloorManager : MonoBehaviour
             if (Random.Range(0f, 1f) < ra)
             {
                 enemyDropItemInfo[i - 1] = 1;
-                check++;
+                randomItems++;
             }
-            // Every fiftieth floor always carries an item, and this does not count toward check.
+            // Every fiftieth floor always carries an item, which randomItems does not count.
             if (i % 50 == 0)
             {
                 enemyDropItemInfo[i - 1] = 1;
@@ -418,16 +418,16 @@ public class EnemyFloorManager : MonoBehaviour
             // item at the middle.
             if (i % 100 == 0 && i >= 300)
             {
-                if (check == 0)
+                if (randomItems == 0)
                 {
                     enemyDropItemInfo[i - 1 - 50 + Random.Range(1, 3) * 10] = 1;
                     enemyDropItemInfo[i - 1 - 50 - Random.Range(1, 3) * 10] = 1;
                 }
-                else if (check == 1)
+                else if (randomItems == 1)
                 {
                     enemyDropItemInfo[i - 1 - 50] = 1;
                 }
-                check = 0;
+                randomItems = 0;
             }
         }
 
