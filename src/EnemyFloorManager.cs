@@ -613,10 +613,10 @@ public class EnemyFloorManager : MonoBehaviour
         var pos = new Vector2(setPos[eneTime - 1][eneNum], 128 * floor - 10);
         pos.x *= -dir;
 
-        var e = Instantiate(PEne, pos, Quaternion.identity) as GameObject;
-        e.transform.parent = enemyObjLayer.transform;
-        e.name = "enemy" ;
-        enemyObj[floor][eneNum] = e;
+        var eneObj = Instantiate(PEne, pos, Quaternion.identity) as GameObject;
+        eneObj.transform.parent = enemyObjLayer.transform;
+        eneObj.name = "enemy" ;
+        enemyObj[floor][eneNum] = eneObj;
 
         // Only the last slot of a marked floor carries the item, and only until it is collected.
         bool kancho = enemyDropItemInfo[floor] == 1 && eneTime - 1 == eneNum
@@ -625,18 +625,18 @@ public class EnemyFloorManager : MonoBehaviour
         {
             Vector3 pp = pos;
             pp.x += -26 * dir;
-            var ecs = Instantiate(PDropItem, pp, Quaternion.identity) as GameObject;
-            ecs.transform.parent = e.transform;
+            var dropItem = Instantiate(PDropItem, pp, Quaternion.identity) as GameObject;
+            dropItem.transform.parent = eneObj.transform;
             // The drop sits level with its enemy, 26 units toward the inner side.
-            pp = ecs.transform.localPosition;
+            pp = dropItem.transform.localPosition;
             pp.y = 0;
-            ecs.transform.localPosition = pp;
+            dropItem.transform.localPosition = pp;
 
             kancho = true;
         }
 
         //エネミーのステータス計算
-        Enemy eneC = e.GetComponent<Enemy>();
+        Enemy eneC = eneObj.GetComponent<Enemy>();
 
         DataFloor.Param f = dataFloor.param[floor];
         double bHp = f.BaseHP * f.BaseHpSc;
