@@ -14,7 +14,7 @@ public class EnemyGraMane: MonoBehaviour
     private int[] monListIDFromFloor;
 
     //表示タイプ
-    int[] modeFromFloor;
+    int[] modeFromListID;
 
     //モンスター素材
     private Sprite[][] enemyGraDataA;
@@ -28,7 +28,7 @@ public class EnemyGraMane: MonoBehaviour
 
         //何階か->CSVのリストid
         monListIDFromFloor = new int[maxFloor];
-        modeFromFloor = new int[maxFloor];
+        modeFromListID = new int[maxFloor];
 
         //モンスターの種類数
         int num = dataEnemy.param.Count;
@@ -60,16 +60,16 @@ public class EnemyGraMane: MonoBehaviour
             string mode = dataEnemy.param[i].Mode;
             if(mode == "b")
             {
-                // modeFromFloor is indexed by list id here, and getSprite reads it by list id too.
-                modeFromFloor[i] = 0;
+                // modeFromListID is sized by floor count but indexed by list id, here and in getSprite.
+                modeFromListID[i] = 0;
             }
             else if(mode == "rb")
             {
-                modeFromFloor[i] = 1;
+                modeFromListID[i] = 1;
             }
             else if(mode == "big")
             {
-                modeFromFloor[i] = 2;
+                modeFromListID[i] = 2;
             }
 
             //配列の作成
@@ -162,14 +162,14 @@ public class EnemyGraMane: MonoBehaviour
             //ボスの場合
             floor /= 5;
             int mlID = monListIDFromFloor[floor];
-            if (modeFromFloor[mlID] == 0)
+            if (modeFromListID[mlID] == 0)
             {
                 int l = enemyGraDataB[mlID].Length - 1;
                 // Mode 0 indexes from the end of the b list, so eneNum 0 gives the last b sprite
                 // and eneNum must stay below the list's length.
                 return enemyGraDataB[mlID][l - eneNum];
             }
-            else if (modeFromFloor[mlID] == 1)
+            else if (modeFromListID[mlID] == 1)
             {
                 int l = Random.Range(0, enemyGraDataB[mlID].Length);
                 return enemyGraDataB[mlID][l];
