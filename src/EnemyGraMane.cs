@@ -31,13 +31,13 @@ public class EnemyGraMane: MonoBehaviour
         modeFromListID = new int[maxFloor];
 
         //モンスターの種類数
-        int num = dataEnemy.param.Count;
+        int monKinds = dataEnemy.param.Count;
 
         //モンスターの画像用
-        enemyGraDataA = new Sprite[num][];
-        enemyGraDataB = new Sprite[num][];
+        enemyGraDataA = new Sprite[monKinds][];
+        enemyGraDataB = new Sprite[monKinds][];
         //モンスターのリストidから、モンスターのID算出
-        monIDFromListID = new int[num];
+        monIDFromListID = new int[monKinds];
 
         // The first 100 slots start on list id 13 so any slot no Every or Kotei entry names still
         // points at a monster.
@@ -46,7 +46,7 @@ public class EnemyGraMane: MonoBehaviour
             monListIDFromFloor[i] = 13;//スライム
         }
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < monKinds; i++)
         {
             //モンスターのIDを取得
             int monID = dataEnemy.param[i].ID;
@@ -111,7 +111,7 @@ public class EnemyGraMane: MonoBehaviour
         }
         // Runs after the Every loop, so a Kotei floor overrides whatever the repeating pattern put
         // in that slot.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < monKinds; i++)
         {
             int kotei = dataEnemy.param[i].Kotei1;
             // A Kotei1 of -1 skips Kotei2 as well, since continue leaves this monster's loop body.
