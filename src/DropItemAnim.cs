@@ -11,18 +11,18 @@ public class DropItemAnim : MonoBehaviour {
 		
 		private float time = -1.0f;
 		private int mode = 0;
-		private float time2 = 0;
+		private float waitTime = 0;
 		private Vector3 tempPos;
-		private bool t;
+		private bool posSaved;
 	void Update () {
 				
 				if(mode == 0){
 						time += Time.deltaTime;
 			
 						if(time >= 0){
-							if(!t){
+							if(!posSaved){
 									tempPos = transform.position;		
-									t = true;
+									posSaved = true;
 							}
 							Vector3 a = transform.position;	
 							
@@ -42,9 +42,9 @@ public class DropItemAnim : MonoBehaviour {
 						
 				}
 				else{
-						time2 += Time.deltaTime;
-						if(time2 >= 0.7f){
-								time2 = 0;
+						waitTime += Time.deltaTime;
+						if(waitTime >= 0.7f){
+								waitTime = 0;
 								mode = 0;
 								time = 0;
 						}
