@@ -12,7 +12,7 @@ public class DropItemAnim : MonoBehaviour {
 		private float time = -1.0f;
 		private int mode = 0;
 		private float waitTime = 0;
-		private Vector3 tempPos;
+		private Vector3 basePos;
 		private bool posSaved;
 	void Update () {
 				
@@ -21,23 +21,23 @@ public class DropItemAnim : MonoBehaviour {
 			
 						if(time >= 0){
 							if(!posSaved){
-									tempPos = transform.position;		
+									basePos = transform.position;		
 									posSaved = true;
 							}
-							Vector3 a = transform.position;	
+							Vector3 pos = transform.position;	
 							
-							float b = (Mathf.Sin(time*10f)+1f)*0.5f;
-							b = b*b*b*0.5f+b*0.5f;
-							if(b < 0.15f){
-									b = 0;
+							float hop = (Mathf.Sin(time*10f)+1f)*0.5f;
+							hop = hop*hop*hop*0.5f+hop*0.5f;
+							if(hop < 0.15f){
+									hop = 0;
 							}
 							if(time >= 0.5f){
 									mode = 1;
 							}
 				
-							a.y = tempPos.y + b*7f;
+							pos.y = basePos.y + hop*7f;
 				
-							transform.position = a;
+							transform.position = pos;
 						}
 						
 				}
