@@ -4,7 +4,7 @@ public class GetCoin : MonoBehaviour {
 
 	public bool on = false;
 	private Vector3 tempPos;
-	private Vector3 tempPos2;
+	private Vector3 flyFrom;
 	private static Vector3 lt, ltd;
 	private float dybai, dx;
 	private float time;
@@ -35,7 +35,7 @@ public class GetCoin : MonoBehaviour {
 	public void onFunc(Vector3 pos){
 		transform.position = tempPos = pos;
 		time = 0;
-		tempPos2 = Vector3.zero;
+		flyFrom = Vector3.zero;
 		dx = Random.Range(-50f,50f);
 		dybai = Random.Range(0.6f,1.0f);
 		gameObject.SetActive(true);
@@ -44,7 +44,7 @@ public class GetCoin : MonoBehaviour {
 	public void onFuncTimeTobasi(Vector3 pos){
 		transform.position = tempPos = pos;
 		time = Random.Range(0.3f,0.7f);
-		tempPos2 = Vector3.zero;
+		flyFrom = Vector3.zero;
 		dx = Random.Range(-50f,50f);
 		dybai = Random.Range(0.6f,1.0f);
 		gameObject.SetActive(true);
@@ -54,7 +54,7 @@ public class GetCoin : MonoBehaviour {
 		pos.y -= 10;
 		transform.position = tempPos = pos;
 		time = 0;
-		tempPos2 = Vector3.zero;
+		flyFrom = Vector3.zero;
 		dx = 10;
 		dybai = 1.2f;
 		gameObject.SetActive(true);
@@ -71,10 +71,10 @@ public class GetCoin : MonoBehaviour {
 		float w = time-0.7f;
 		if(w < 0){
 			w = 0f;
-		}else if(tempPos2 == Vector3.zero){
+		}else if(flyFrom == Vector3.zero){
 			// The on-screen offset is captured once at the switch, so the flight starts where the
 			// scatter ended.
-			tempPos2 = transform.position - campos;
+			flyFrom = transform.position - campos;
 		}
 		if(w == 0){
 			// Positions are kept relative to the camera, so coins follow a scrolling view.
@@ -88,7 +88,7 @@ public class GetCoin : MonoBehaviour {
 			float p = 0.6f*w + 1.5f*w*w;
 			float q = 1-p;
 			Vector3 pos;
-			pos = (tempPos2)*q + ltd*p;
+			pos = (flyFrom)*q + ltd*p;
 			
 			// This adds an upward arc peaking at w = 0.25 and clamped to 0 after w = 0.5.
 			float r = w*2;
