@@ -1146,8 +1146,8 @@ public class EnemyFloorManager : MonoBehaviour
     /// </summary>
     private Sprite GetSprite(string fileName, string spriteName)
     {
-        GameObject image = Resources.Load(fileName + spriteName) as GameObject;
-        return image.GetComponent<SpriteRenderer>().sprite;
+        GameObject prefab = Resources.Load(fileName + spriteName) as GameObject;
+        return prefab.GetComponent<SpriteRenderer>().sprite;
     }
     #endregion
 }

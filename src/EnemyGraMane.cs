@@ -209,9 +209,9 @@ public class EnemyGraMane: MonoBehaviour
 	//画像ファイルを出力する
 	private  Sprite GetSprite(string fileName, string spriteName)
 	{
-		// Each sprite lives on a prefab in Resources; a missing prefab leaves gameObject null, and
+		// Each sprite lives on a prefab in Resources; a missing prefab leaves prefab null, and
 		// the next line then throws.
-		var gameObject = Resources.Load(fileName + spriteName) as GameObject;
-		return gameObject.GetComponent<SpriteRenderer>().sprite;
+		var prefab = Resources.Load(fileName + spriteName) as GameObject;
+		return prefab.GetComponent<SpriteRenderer>().sprite;
 	}
 }

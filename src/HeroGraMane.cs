@@ -125,7 +125,7 @@ public class HeroGraMane : MonoBehaviour {
 
 	private  Sprite GetSprite(string fileName, string spriteName)
     {
-        var gameObject = Resources.Load(fileName + spriteName) as GameObject;
-        return gameObject.GetComponent<SpriteRenderer>().sprite;
+        var prefab = Resources.Load(fileName + spriteName) as GameObject;
+        return prefab.GetComponent<SpriteRenderer>().sprite;
     }
 }
