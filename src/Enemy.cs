@@ -88,9 +88,9 @@ public class Enemy : MonoBehaviour {
 		// other side.
 		if (currentFloorNum % 2 == 1) 
 		{
-			Vector3 btmp = spTF.localScale;
-			btmp.x *= -1;
-			spTF.localScale = btmp;
+			Vector3 spScale = spTF.localScale;
+			spScale.x *= -1;
+			spTF.localScale = spScale;
 			muki = -1;
 		}
 
@@ -152,10 +152,10 @@ public class Enemy : MonoBehaviour {
 		gaugeBack.localPosition = vec;
 
 		//ボックスコライダーPOSでぶつかり位置
-		Vector3 bc = boxCollider2d.offset;
-		bc.y = (colSize.y/2.0f)-15f;
-		bc.x = -muki*9;
-		boxCollider2d.offset = bc;
+		Vector3 colOffset = boxCollider2d.offset;
+		colOffset.y = (colSize.y/2.0f)-15f;
+		colOffset.x = -muki*9;
+		boxCollider2d.offset = colOffset;
 
 		//HP設定
 		hp = hpm = thp;
