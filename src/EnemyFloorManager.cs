@@ -979,7 +979,7 @@ public class EnemyFloorManager : MonoBehaviour
                 activeFloorNotOn2 = activeFloorMax;
             }
 
-            var r1 = Time.deltaTime * 9.5f;
+            var animeStep = Time.deltaTime * 9.5f;
 
             var tr = floorA[activeFloorNotOn].transform;
 
@@ -1122,7 +1122,7 @@ public class EnemyFloorManager : MonoBehaviour
             {
                 // Each mode lasts about speed / (final * 9.5) s. Mode 0 takes 0.2 / (1.3 * 9.5),
                 // which is about 0.016 s.
-                floorAnimeTime += r1 * (finalPowerNum / speedNum);
+                floorAnimeTime += animeStep * (finalPowerNum / speedNum);
                 p.y = startPowerNum + direcNum * floorAnimeTime * speedNum;
 
                 if (floorAnimeTime >= 1f)
