@@ -62,7 +62,7 @@ public class EnemyFloorManager : MonoBehaviour
     public int activeFloorMin;
 
     private int activeFloorNotOn;
-    private int activeFloorNotOn2;
+    private int touZoukaFloorMax;
     private GameObject floorObjLayer;
     private GameObject[] floorA;
     public GameObject PFloor;
@@ -446,7 +446,7 @@ public class EnemyFloorManager : MonoBehaviour
     /// </summary>
     public void gameStart()
     {
-        activeFloorNotOn2 = activeFloorNotOn = activeFloorMax = mainC.myMana.bestFloor;
+        touZoukaFloorMax = activeFloorNotOn = activeFloorMax = mainC.myMana.bestFloor;
         if (setAutoActiveFloorMin != 0)
         {
             activeFloorMinOn(activeFloorMax - setAutoActiveFloorMin);
@@ -503,7 +503,7 @@ public class EnemyFloorManager : MonoBehaviour
 
         print(mainC.myMana.bestFloor);
 
-        activeFloorNotOn2 = activeFloorNotOn = activeFloorMax = mainC.myMana.bestFloor;
+        touZoukaFloorMax = activeFloorNotOn = activeFloorMax = mainC.myMana.bestFloor;
         activeFloorMin = 0;
 
         mainGaUIC.setHuinTimes(activeFloorMin);
@@ -973,10 +973,10 @@ public class EnemyFloorManager : MonoBehaviour
         // plays once each time the upper limit changes.
         if (activeFloorNotOn != activeFloorMax)
         {
-            if (activeFloorNotOn2 != activeFloorMax)
+            if (touZoukaFloorMax != activeFloorMax)
             {
                 seC.touZouka();
-                activeFloorNotOn2 = activeFloorMax;
+                touZoukaFloorMax = activeFloorMax;
             }
 
             var animeStep = Time.deltaTime * 9.5f;
