@@ -25,9 +25,9 @@ public class HeroGraMane : MonoBehaviour {
         // The cache holds one slot for every row of dataMy and is filled lazily.
         int myMaxMax = parameManeC.dataMy.param.Count;
         soldier = new Sprite[myMaxMax][];
-        int num = parameManeC.lvMy.Length;
+        int myKinds = parameManeC.lvMy.Length;
         
-		for(int i=0;i<num;i++)
+		for(int i=0;i<myKinds;i++)
 		{
 			// Checks lvMy[0] on every pass, not lvMy[i], so either all soldiers load or none do.
 			if(parameManeC.lvMy[0] != 0)
