@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DamegeText : MonoBehaviour {
 
-	GameObject[] num19;
+	GameObject[] digitObjs;
 	//プレハブ
 	public GameObject PNum1_19;
 
@@ -18,12 +18,12 @@ public class DamegeText : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		//配列確保
-		num19 = new GameObject[10];
+		digitObjs = new GameObject[10];
 		//配列にプレハブ代入
 		for(int i=0; i<10; i++){
 			GameObject obj = Instantiate(PNum1_19, Vector3.zero, Quaternion.identity) as GameObject;
 			obj.transform.parent = transform;
-			num19[i] = obj;
+			digitObjs[i] = obj;
 		}
 	}
 
@@ -38,7 +38,7 @@ public class DamegeText : MonoBehaviour {
 			if(1 - (9.5f * time * time * time) <= 0f){
 				// Digits are switched on from index 0 upward, so the first inactive one marks the
 				// end of the shown digits.
-				foreach(GameObject obj in num19){
+				foreach(GameObject obj in digitObjs){
 					if(obj.activeInHierarchy == false){
 						break;
 					}
@@ -74,14 +74,14 @@ public class DamegeText : MonoBehaviour {
 			// Lower digits lag behind and climb back to the row, faster for earlier digits. The
 			// offset is clamped at 0 so they never overshoot. The last digit is not moved.
 			for(int i = 0; i < len-1; i++){
-				if(num19[i] != null){
-					Vector3 npos = num19[i].transform.position - transform.position;
+				if(digitObjs[i] != null){
+					Vector3 npos = digitObjs[i].transform.position - transform.position;
 					if(npos.y < 0f){
 						npos.y += ((len-i) * updTime) * 5f;
 					}else if(npos.y > 0f){
 						npos.y = 0f;
 					}
-					num19[i].transform.position = npos + transform.position;
+					digitObjs[i].transform.position = npos + transform.position;
 				}
 			}
 			updTime = 0f;
@@ -138,14 +138,14 @@ public class DamegeText : MonoBehaviour {
 			if(len > 2){
 				pos.y += teema;
 			}
-			num19[i].SetActive(true);
-			num19[i].transform.position = pos;
-			SpriteRenderer sr = num19[i].GetComponent<SpriteRenderer>();
+			digitObjs[i].SetActive(true);
+			digitObjs[i].transform.position = pos;
+			SpriteRenderer sr = digitObjs[i].GetComponent<SpriteRenderer>();
 			sr.sprite = num[n];
 			sr.color = c;
 		}
-		for(int i=len;i<num19.Length;i++){
-			num19[i].SetActive(false);
+		for(int i=len;i<digitObjs.Length;i++){
+			digitObjs[i].SetActive(false);
 		}
 		Vector3 scale = transform.localScale;
 		tl = scale.x;
