@@ -88,7 +88,7 @@ public class DamegeText : MonoBehaviour {
 		}
 	}
 
-	public void SetCount(double t, Sprite[] num, Color c, int fontNum=0, float baisoku=1f){
+	public void SetCount(double value, Sprite[] num, Color c, int fontNum=0, float baisoku=1f){
 		//パラメーター初期化
 		transform.localScale = Vector3.one;
 		Vector3 pos = transform.position;
@@ -96,8 +96,8 @@ public class DamegeText : MonoBehaviour {
 		updTime = 0f;
 
 		//表示する数字配列取得
-		int[] t2 = L.TaniA(t);
-		len = t2.Length;
+		int[] digits = L.TaniA(value);
+		len = digits.Length;
 		// Shift left 5 per digit to roughly centre the number on the hit point.
 		pos.x -= 5 * len;
 		transform.position = pos;
@@ -112,7 +112,7 @@ public class DamegeText : MonoBehaviour {
 
 		// len must not exceed 10, the size of the digit pool.
 		for(int i=0;i<len;i++){
-			int n = t2[i];
+			int n = digits[i];
 			// Indices 10 to 13 are unit glyphs and are spaced wider than digits.
 			if(fontNum==0){
 				if(n == 1){
