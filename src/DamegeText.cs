@@ -11,7 +11,7 @@ public class DamegeText : MonoBehaviour {
 	private float updTime;
 	private float time;
 	private int uptTimes;
-	private float tx, tl;
+	private float baseX, baseScale;
 	public float baisoku = 1f;
 	private int len;
 
@@ -54,14 +54,14 @@ public class DamegeText : MonoBehaviour {
 			// jitter, then back to 1.
 			if(uptTimes <= 2){
 				if(uptTimes == 1){
-					pos.x = tx + Random.Range(-2f, 2f);
+					pos.x = baseX + Random.Range(-2f, 2f);
 					Vector3 scale = transform.localScale;
 					scale.x = scale.y = 1.1f;
 					transform.localScale = scale;
 				}else if(uptTimes == 2){
 					transform.localScale = Vector3.one;
 				}else{
-					pos.x = tx + Random.Range(-2f, 2f);
+					pos.x = baseX + Random.Range(-2f, 2f);
 					Vector3 scale = transform.localScale;
 					scale.x = scale.y = 1.25f;
 					transform.localScale = scale;
@@ -101,7 +101,7 @@ public class DamegeText : MonoBehaviour {
 		// Shift left 5 per digit to roughly centre the number on the hit point.
 		pos.x -= 5 * len;
 		transform.position = pos;
-		tx = pos.x;
+		baseX = pos.x;
 		// With len 5, teema is 2: the row starts 10 lower and each digit steps up 2, giving a
 		// slant.
 		float teema = 3.5f-len*0.3f;
@@ -148,9 +148,9 @@ public class DamegeText : MonoBehaviour {
 			digitObjs[i].SetActive(false);
 		}
 		Vector3 scale = transform.localScale;
-		tl = scale.x;
+		baseScale = scale.x;
 		// Starts at 1.4 times the base scale. The first Update step overrides this.
-		scale.x = scale.y = tl*1.4f;
+		scale.x = scale.y = baseScale*1.4f;
 		transform.localScale = scale;
 
 		updTime = 0f;
