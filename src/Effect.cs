@@ -13,7 +13,7 @@ public class Effect : MonoBehaviour {
 	GameObject[] damageTextObjA;
 	DamegeText[] damageTextObjC;
 	//preDamageText
-	Color damageTextColorSyu0 = new Color(1f,0.30f,0.35f);
+	Color damageTextColorSyu1 = new Color(1f,0.30f,0.35f);
 	Vector3 textVtS0 = new Vector3();
 	Vector3 textVtS1 = new Vector3();
 	//炸薬
@@ -212,7 +212,7 @@ public class Effect : MonoBehaviour {
 				if(syu == 0){
 					damageTextObjC[i].SetCount(damege, num1, Color.white);
 				}else if(syu == 1){
-					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu0);
+					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu1);
 				}else{
 					damageTextObjC[i].SetCount(damege, num2, Color.white, 1, 0.55f);
 				}
@@ -223,7 +223,7 @@ public class Effect : MonoBehaviour {
 				if(syu == 0){
 					damageTextObjC[i].SetCount(damege, num1, Color.white);
 				}else if(syu == 1){
-					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu0);
+					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu1);
 				}else{
 					damageTextObjC[i].SetCount(damege, num2, Color.white, 1, 0.55f);
 				}
@@ -245,7 +245,7 @@ public class Effect : MonoBehaviour {
 				if(syu == 0){
 					damageTextObjC[i].SetCount(damege, num1, Color.white);
 				}else if(syu == 1){
-					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu0);
+					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu1);
 				}else{
 					damageTextObjC[i].SetCount(damege, num2, Color.white, 1, 0.55f);
 				}
@@ -256,7 +256,7 @@ public class Effect : MonoBehaviour {
 				if(syu == 0){
 					damageTextObjC[i].SetCount(damege, num1, Color.white);
 				}else if(syu == 1){
-					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu0);
+					damageTextObjC[i].SetCount(damege, num1, damageTextColorSyu1);
 				}else{
 					damageTextObjC[i].SetCount(damege, num2, Color.white, 1, 0.55f);
 				}
@@ -272,7 +272,7 @@ public class Effect : MonoBehaviour {
 				if(syu == 0){
 					damageTextObjC[a].SetCount(damege, num1, Color.white);
 				}else if(syu == 1){
-					damageTextObjC[a].SetCount(damege, num1, damageTextColorSyu0);
+					damageTextObjC[a].SetCount(damege, num1, damageTextColorSyu1);
 				}else{
 					damageTextObjC[a].SetCount(damege, num2, Color.white, 1, 0.55f);
 				}
