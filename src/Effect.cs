@@ -190,8 +190,7 @@ public class Effect : MonoBehaviour {
 		//アイテム取得時の演出
 		GameObject GetItemObj = Instantiate(PGetItem, pos, Quaternion.identity) as GameObject;
 		GetItemObj.transform.parent = effectObjLayer.transform;
-		GetCoin gmo = GetItemObj.GetComponent<GetCoin>();
-		gmo.onFuncItem(pos);
+		GetItemObj.GetComponent<GetCoin>().onFuncItem(pos);
 	}
 
 	public void OnDamegeText(double damege, Vector3 v, int syu){
@@ -284,7 +283,6 @@ public class Effect : MonoBehaviour {
 	Sprite GetSprite(string fileName, string spriteName){
 		// The sprite is read from a prefab's SpriteRenderer loaded from Resources.
 		GameObject spriteObj = Resources.Load(fileName + spriteName) as GameObject;
-		SpriteRenderer sr = spriteObj.GetComponent<SpriteRenderer>();
-		return sr.sprite;
+		return spriteObj.GetComponent<SpriteRenderer>().sprite;
 	}
 }
