@@ -32,14 +32,14 @@ public class ZikkouSkillManager : MonoBehaviour
 
     void Start()
     {
-        int l = skillText.Length;
+        int skillCount = skillText.Length;
 
         // Times and states are loaded with a length equal to the number of skill texts. The loops
         // below assume at least four.
-        skillTime = ES2Load.LoadFloatArray(l, "skillTime");
-        skillOn = ES2Load.LoadIntArray(l, "skillOn");
+        skillTime = ES2Load.LoadFloatArray(skillCount, "skillTime");
+        skillOn = ES2Load.LoadIntArray(skillCount, "skillOn");
 
-        skillTimeHatudouMax = new float[l];
+        skillTimeHatudouMax = new float[skillCount];
         // Active time of 30 s each. Cooldowns run from 600 to 2700 s. Both are scaled by the item
         // multipliers, which are 1 until updateItem runs.
         skillTimeHatudouMax[0] = 30;
@@ -47,13 +47,13 @@ public class ZikkouSkillManager : MonoBehaviour
         skillTimeHatudouMax[2] = 30;
         skillTimeHatudouMax[3] = 30;
 
-        skillTimeKaihukuMax = new float[l];
+        skillTimeKaihukuMax = new float[skillCount];
         skillTimeKaihukuMax[0] = 600;
         skillTimeKaihukuMax[1] = 900;
         skillTimeKaihukuMax[2] = 1800;
         skillTimeKaihukuMax[3] = 2700;
-        itemSkillTimeHatudouMax = new float[l];
-        itemSkillTimeKaihukuMax = new float[l];
+        itemSkillTimeHatudouMax = new float[skillCount];
+        itemSkillTimeKaihukuMax = new float[skillCount];
         for(int i=0;i<4;i++)
         {
             itemSkillTimeKaihukuMax[i]=itemSkillTimeHatudouMax[i]=1.0f;
