@@ -207,7 +207,7 @@ public class ZikkouSkillManager : MonoBehaviour
 
     public int useSkillTimes()
     {
-        int t=0;
+        int count=0;
         int len = skillOn.Length;
         for (int i = 0; i < len; i++)
         {
@@ -220,11 +220,11 @@ public class ZikkouSkillManager : MonoBehaviour
             //発動中または回復中
             if (skillOn[i] == 1 || skillOn[i] == 2)
             {
-                t++;
+                count++;
             }
             
         }
-        return t;
+        return count;
     }
 
     public void updateSkill()
@@ -236,9 +236,9 @@ public class ZikkouSkillManager : MonoBehaviour
     /// The offline time credit is 90% of the given value and never negative. It is added to every
     /// skill's timer whatever its state, including ready skills.
     /// </summary>
-    public void kidouziParentTimeSkillKaihuku(double k)
+    public void kidouziParentTimeSkillKaihuku(double parentTimeSa)
     {
-        float skk = (float)k;
+        float skk = (float)parentTimeSa;
         skk *= 0.9f;
         if (skk < 0) skk = 0.0f;
         for (int i = 0; i < 4; i++)
@@ -345,9 +345,9 @@ public class ZikkouSkillManager : MonoBehaviour
     /// </summary>
     string timeStr(float t)
     {
-        int a = (int)(t % 60);
-        int b = (int)t / 60;
-        return (b + ":" + a);
+        int seconds = (int)(t % 60);
+        int minutes = (int)t / 60;
+        return (minutes + ":" + seconds);
     }
 
     public void skill1OnButton()
