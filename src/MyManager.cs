@@ -233,8 +233,8 @@ public class MyManager : MonoBehaviour {
 		MainUIC.setHeroTimes( heroTimes, heroTimesMax );
 		MainUIC.setSoldierTimes( myObjLayer.transform.childCount - heroTimes );
 	}
-	public void deadMy( int myid, My c ) {
-		c.transform.parent = myObjLayerDead.transform;
+	public void deadMy( int myid, My myC ) {
+		myC.transform.parent = myObjLayerDead.transform;
 		if( myid == -1 )
 		{
 			heroTimes--;
@@ -268,13 +268,13 @@ public class MyManager : MonoBehaviour {
 		}
 	}
 
-	public void setHeroOkTimes( int t )
+	public void setHeroOkTimes( int times )
 	{
-		heroOkTimes = t;
+		heroOkTimes = times;
 	}
-	public void setBerserkerKakuritu( float t )
+	public void setBerserkerKakuritu( float kakuritu )
 	{
-		berserkerKakuritu = t;
+		berserkerKakuritu = kakuritu;
 	}
 	//モンスターの出る時間系
 	public void skillDopingOn( float skillDopingAddTimeBairitu, float skillDopingSpeedBairitu )
