@@ -363,8 +363,8 @@ public class MyManager : MonoBehaviour {
 			myFloor = (int)( mPos.y/128 );
 			// Even floors give -1, so x ends near +115 on even floors and near -115 on odd ones;
 			// both spawn branches use this same side rule.
-			int floorActive = myFloor%2 == 0 ? -1: 1;
-			mPos.x = (115 + Random.Range( -19.5f, 19.5f ) )*-floorActive;
+			int muki = myFloor%2 == 0 ? -1: 1;
+			mPos.x = (115 + Random.Range( -19.5f, 19.5f ) )*-muki;
 			effectC.OnWapu( mPos );
 			mPos.y += Random.Range( 10f, 40f );
 			wapuB = true;
@@ -373,8 +373,8 @@ public class MyManager : MonoBehaviour {
 		{
 			mPos.y = floorMin*128;
 			myFloor = (int)( mPos.y/128 );
-			int floorActive = myFloor%2 == 0 ? -1: 1;
-			mPos.x = (115 + Random.Range( -19.5f, 19.5f ) )*-floorActive;
+			int muki = myFloor%2 == 0 ? -1: 1;
+			mPos.x = (115 + Random.Range( -19.5f, 19.5f ) )*-muki;
 			effectC.OnWapu( mPos );
 			mPos.y += Random.Range( 10f, 40f );
 		}
@@ -475,12 +475,12 @@ public class MyManager : MonoBehaviour {
 			}
 
 
-			int floorActive = 1;
+			int muki = 1;
 			if( myInMyFloor%2 == 0 )
 			{
-				floorActive = -1;
+				muki = -1;
 			}
-			mPos.x = (115 + Random.Range( -15, 15 ) )*-floorActive;
+			mPos.x = (115 + Random.Range( -15, 15 ) )*-muki;
 
 			effectC.OnSyoukan( mPos );
 		}
@@ -547,12 +547,12 @@ public class MyManager : MonoBehaviour {
 		}
 		
 		
-		int floorActive = 1;
+		int muki = 1;
 		if( myInMyFloor%2 == 0 )
 		{
-			floorActive = -1;
+			muki = -1;
 		}
-		mPos.x = (103.5f + Random.Range( -15, 15 ) )*-floorActive;
+		mPos.x = (103.5f + Random.Range( -15, 15 ) )*-muki;
 		
 		effectC.OnMiniSyoukan( mPos );
 		
