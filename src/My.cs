@@ -155,10 +155,10 @@ public class My : MonoBehaviour {
         temp.y *= 1.5f;
         transform.localScale = temp;
 
-        Color temp2 = spriteRenderer.color;
-        temp2.b = temp2.g = 0.4f;
+        Color color = spriteRenderer.color;
+        color.b = color.g = 0.4f;
 
-        spriteRenderer.color = temp2;
+        spriteRenderer.color = color;
 
     }
 
@@ -311,9 +311,9 @@ void animeDead()
         {
 
             VecD.y = 50 + Random.Range(0, 50);
-            Vector3 temp2 = transform.position;
-            temp2.y += 8 + Random.Range(0, 10);
-            transform.position = temp2;
+            Vector3 pos = transform.position;
+            pos.y += 8 + Random.Range(0, 10);
+            transform.position = pos;
         }
         else
         {
@@ -483,22 +483,22 @@ void animeDead()
             if (dead)
             {
 
-                Vector3 dt = transform.position;
+                Vector3 pos = transform.position;
 
-                if (dt.y < currentFloorPos.y) dt.y = currentFloorPos.y;
+                if (pos.y < currentFloorPos.y) pos.y = currentFloorPos.y;
 
 
 
                  // The fade runs only once the body rests on the floor line. The unit keeps
                  // sinking below that line, and the clamp above pulls it back each batch, so the
                  // check keeps passing.
-                 if (dt.y == currentFloorPos.y)
+                 if (pos.y == currentFloorPos.y)
                 {
 
 
                     deadTime += updateTime;
-                    dt.y -= deadTime * 10.5f;
-                    transform.position = dt;
+                    pos.y -= deadTime * 10.5f;
+                    transform.position = pos;
                     deadColorUpdTime += updateTime;
                     if (deadColorUpdTime > 0.08f)
                     {
