@@ -220,7 +220,7 @@ void animeDead()
     float jmpTime = 0;
 	float deadColorUpdTime = 0;
 	float updateTime = 0;
-    int temp = -1;
+    int nowAnime = -1;
 
 	 
 	void animeUpd(float delate){
@@ -248,10 +248,10 @@ void animeDead()
 		}
 
          // The sprite is swapped only while visible, and only when the frame index changes.
-         if (spriteROn && temp != anime) 
+         if (spriteROn && nowAnime != anime) 
         {
             spriteRenderer.sprite = heroGra[anime];
-            temp = anime;
+            nowAnime = anime;
         }
 
         animeTime += delate * 3.5f;
