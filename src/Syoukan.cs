@@ -15,17 +15,17 @@ public class Syoukan : MonoBehaviour {
 	void Update () {
 		time += Time.deltaTime;
 		// The animation runs at 35 frames per second; 10 frames take about 0.29 s.
-		int n = (int)(time*35);
-		if(n >= 10){
-			if(n <= 20){
+		int frame = (int)(time*35);
+		if(frame >= 10){
+			if(frame <= 20){
 				transform.position = outPos;
-				// Hides once; the large jump keeps n above 20 so this does not repeat until set is
+				// Hides once; the large jump keeps frame above 20 so this does not repeat until set is
 				// called again.
 				time += 10000f;
 			}
-		}else if(nowSpNum != n){
-			sr.sprite = syoukanSp[n];
-			nowSpNum = n;
+		}else if(nowSpNum != frame){
+			sr.sprite = syoukanSp[frame];
+			nowSpNum = frame;
 		}
 	}
 }

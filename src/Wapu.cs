@@ -15,16 +15,16 @@ public class Wapu : MonoBehaviour {
 	void Update () {
 		time += Time.deltaTime;
 		// The animation runs at 35 frames per second, with 9 frames.
-		int n = (int)(time*35);
-		if(n >= 9){
-			if(n <= 19){
+		int frame = (int)(time*35);
+		if(frame >= 9){
+			if(frame <= 19){
 				transform.position = outPos;
-				// Hides once; the jump keeps n past 19 until the next set.
+				// Hides once; the jump keeps frame past 19 until the next set.
 				time += 10000f;
 			}
-		}else if(nowSpNum != n){
-			sr.sprite = syoukanSp[n];
-			nowSpNum = n;
+		}else if(nowSpNum != frame){
+			sr.sprite = syoukanSp[frame];
+			nowSpNum = frame;
 		}
 	}
 }
