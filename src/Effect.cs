@@ -263,17 +263,17 @@ public class Effect : MonoBehaviour {
 			}
 		}
 		// All twelve are busy, so a random one is overwritten; this spreads reuse across the pool.
-		int r = Random.Range(0, 12);
+		int start = Random.Range(0, 12);
 		for(int i=0; i<12; i++){
-			int a = (i+r)%12;
-			if(damageTextObjC[a] != null){
-				damageTextObjA[a].transform.position = v;
+			int slot = (i+start)%12;
+			if(damageTextObjC[slot] != null){
+				damageTextObjA[slot].transform.position = v;
 				if(syu == 0){
-					damageTextObjC[a].SetCount(damege, num1, Color.white);
+					damageTextObjC[slot].SetCount(damege, num1, Color.white);
 				}else if(syu == 1){
-					damageTextObjC[a].SetCount(damege, num1, damageTextColorSyu1);
+					damageTextObjC[slot].SetCount(damege, num1, damageTextColorSyu1);
 				}else{
-					damageTextObjC[a].SetCount(damege, num2, Color.white, 1, 0.55f);
+					damageTextObjC[slot].SetCount(damege, num2, Color.white, 1, 0.55f);
 				}
 				break;
 			}
