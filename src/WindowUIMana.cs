@@ -45,25 +45,24 @@ public class WindowUIMana : MonoBehaviour
         se.enabled = ES2Load.LoadBool(true, "seBool");
 
         Color  c = bgmImage.color;
-        float z;
         if (bgm.enabled)
         {
-            c.b = c.g = c.r = z=1.0f;
+            c.b = c.g = c.r = 1.0f;
         }
         else
         {
-            c.b = c.g = c.r = z=0.85f;
+            c.b = c.g = c.r = 0.85f;
         }
         bgmImage.color = c;
 
         c = seImage.color;
         if (se.enabled)
         {
-            c.b = c.g = c.r = z = 1.0f;
+            c.b = c.g = c.r = 1.0f;
         }
         else
         {
-            c.b = c.g = c.r = z = 0.85f;
+            c.b = c.g = c.r = 0.85f;
         }
         seImage.color = c;
 
@@ -211,14 +210,13 @@ public class WindowUIMana : MonoBehaviour
     {
         bgm.enabled = !bgm.enabled;
         Color c = bgmImage.color;
-        float z;
         if (bgm.enabled)
         {
-            c.b = c.g = c.r = z = 1.0f;
+            c.b = c.g = c.r = 1.0f;
         }
         else
         {
-            c.b = c.g = c.r = z = 0.85f;
+            c.b = c.g = c.r = 0.85f;
         }
         bgmImage.color = c;
         ES2.Save(bgm.enabled, "bgmBool");
@@ -228,14 +226,13 @@ public class WindowUIMana : MonoBehaviour
     {
         se.enabled = !se.enabled;
         Color c = seImage.color;
-        float z;
         if (se.enabled)
         {
-            c.b = c.g = c.r = z = 1.0f;
+            c.b = c.g = c.r = 1.0f;
         }
         else
         {
-            c.b = c.g = c.r = z = 0.85f;
+            c.b = c.g = c.r = 0.85f;
         }
         seImage.color = c;
         ES2.Save(se.enabled, "seBool");
