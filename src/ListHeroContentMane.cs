@@ -329,7 +329,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 			// A result of 1 unlocks skills, so every skill row is redrawn, not just this one.
 			if(r==1){
 				//スキル解放
-				for (int i = 0, len = (int)contentList.Length; i < len; ++i) {
+				for (int i = 0, len = contentList.Length; i < len; ++i) {
 					int t = uiScrollC.getContentIDFromListID(i);
 					if(t !=0){
 						setSkillTextButtonUpdate(i, t);
@@ -337,7 +337,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 				}
 			}else if(contentID==2){
 				//スキル2解放
-				for (int i = 0, len = (int)contentList.Length; i < len; ++i) {
+				for (int i = 0, len = contentList.Length; i < len; ++i) {
 					int t = uiScrollC.getContentIDFromListID(i);
 					if(contentZyunban[t]==12){
 						setSkillTextButtonUpdate(i, t);
@@ -389,7 +389,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 			return;
 		}
 
-		for (int i = 0, len = (int)contentList.Length; i < len; ++i) {
+		for (int i = 0, len = contentList.Length; i < len; ++i) {
 			
 			int t = uiScrollC.getContentIDFromListID(i);
 			if(t==0){
@@ -409,7 +409,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 		// Polled from Update, so buttons track coin changes even when nothing is pressed.
 		if(contentList==null) return;
 
-		for (int listID = 0, len = (int)contentList.Length; listID < len; ++listID) {
+		for (int listID = 0, len = contentList.Length; listID < len; ++listID) {
 			
 			int k = uiScrollC.getContentIDFromListID(listID);
 			int contentID = contentZyunban[k];
@@ -425,7 +425,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 		
 		// isDown is true when the coins cover the next cost. When they don't, the cost is shown in
 		// red and the alert icon is hidden.
-		bool isDown = mainParaMana.coinIsUP((double)cost);
+		bool isDown = mainParaMana.coinIsUP(cost);
 		if(!isDown){
 			
 			costText = "<color=#933b37>" + L.Tani(cost) +"</color>";
