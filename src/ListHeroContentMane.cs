@@ -258,10 +258,10 @@ public class ListHeroContentMane : ExtendsListContentMane {
 
 		int contentID = uiScrollC.getContentIDFromListID(listID);
 		SkillParame t = parameMane.getSkillParame(contentID);
-		int toNextLv = t.lv;
+		int lv = t.lv;
 		// Levels needed to reach the next multiple of ten: level 23 gives 7 (to 30), level 30
 		// gives 10 (to 40).
-		int times = 10-toNextLv%10;
+		int times = 10-lv%10;
 
 		lvupHeroXX(listID, times);
 		SE.buy ();
@@ -274,9 +274,9 @@ public class ListHeroContentMane : ExtendsListContentMane {
 
 		int contentID = uiScrollC.getContentIDFromListID(listID);
 		SkillParame t = parameMane.getSkillParame(contentID);
-		int toNextLv = t.lv;
+		int lv = t.lv;
 		// Same rule for hundreds: level 42 gives 58 (to 100).
-		int times = 100-toNextLv%100;
+		int times = 100-lv%100;
 		
 		lvupHeroXX(listID, times);
 		SE.buy ();
