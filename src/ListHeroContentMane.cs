@@ -423,10 +423,10 @@ public class ListHeroContentMane : ExtendsListContentMane {
 		double cost = t.coinNextCost;
 		string costText = string.Empty;
 		
-		// isDown is true when the coins cover the next cost. When they don't, the cost is shown in
+		// canAfford is true when the coins cover the next cost. When they don't, the cost is shown in
 		// red and the alert icon is hidden.
-		bool isDown = mainParaMana.coinIsUP(cost);
-		if(!isDown){
+		bool canAfford = mainParaMana.coinIsUP(cost);
+		if(!canAfford){
 			
 			costText = "<color=#933b37>" + L.Tani(cost) +"</color>";
 			bikkuriIcon[listID].enabled = false;
@@ -434,11 +434,9 @@ public class ListHeroContentMane : ExtendsListContentMane {
 			
 			costText = L.Tani(cost);
 			
-			int zyouken = t.lv;
-			
 			// The alert icon marks an affordable row not yet taken: level 0 for skills, level 1
 			// for the hero (ID 0). It is never shown for ID 11.
-			if(zyouken == 0+(t.contentID==0?1:0) && t.contentID!=11){
+			if(t.lv == 0+(t.contentID==0?1:0) && t.contentID!=11){
 				bikkuriIcon[listID].enabled = true;
 			}else{
 				bikkuriIcon[listID].enabled = false;
@@ -447,14 +445,14 @@ public class ListHeroContentMane : ExtendsListContentMane {
 
 		if(t.contentID == 0){
 			//勇者
-			buttonLVUP[listID].interactable = isDown;
+			buttonLVUP[listID].interactable = canAfford;
 			// The x10 button is hidden up to level 10, and the x100 button up to level 40.
 			if(t.lv<=10){
 				buttonLVUP10.targetGraphic.gameObject.SetActive(false);
 				buttonLVUP10.interactable = false;
 			}else{
 				buttonLVUP10.targetGraphic.gameObject.SetActive(true);
-				buttonLVUP10.interactable = isDown;
+				buttonLVUP10.interactable = canAfford;
 			}
 
 			if(t.lv<=40){
@@ -462,7 +460,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 				buttonLVUP100.interactable = false;
 			}else{
 				buttonLVUP100.targetGraphic.gameObject.SetActive(true);
-				buttonLVUP100.interactable = isDown;
+				buttonLVUP100.interactable = canAfford;
 			}
 
 			textLvUpTitle[listID].text = L.g("レベルアップ");
@@ -471,7 +469,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 
 			if(t.maxlv==0){
 				//無限スキル
-				buttonLVUP[listID].interactable = parameMane.skillZyouken(t) && isDown;
+				buttonLVUP[listID].interactable = parameMane.skillZyouken(t) && canAfford;
 				textLvUpTitle[listID].text = L.g("レベルアップ");
 			}else{
 				// The top level is reached at maxlv-1, so the cost is cleared and the button
@@ -479,7 +477,7 @@ public class ListHeroContentMane : ExtendsListContentMane {
 				if(t.lv<t.maxlv-1){
 					//最大レベルまでまだ行ける
 					//有条件スキル
-					buttonLVUP[listID].interactable = parameMane.skillZyouken(t) && isDown;
+					buttonLVUP[listID].interactable = parameMane.skillZyouken(t) && canAfford;
 					textLvUpTitle[listID].text = L.g("レベルアップ");
 				}else{
 					//最大レベル 処理とめる
