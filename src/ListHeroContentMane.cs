@@ -127,27 +127,27 @@ public class ListHeroContentMane : ExtendsListContentMane {
 			imageIcon[i] = l.imageIcon;
 		
 			//スクロールなどのボタン
-			ButtonScriptUpDownExit m = content.GetComponent<ButtonScriptUpDownExit>();
-			m.buttonId = i;
-			m.up = new ButtonScriptUpDownExit.upFunc(buttonUp);
-			m.down = new ButtonScriptUpDownExit.downFunc(buttonDown);
+			ButtonScriptUpDownExit rowButton = content.GetComponent<ButtonScriptUpDownExit>();
+			rowButton.buttonId = i;
+			rowButton.up = new ButtonScriptUpDownExit.upFunc(buttonUp);
+			rowButton.down = new ButtonScriptUpDownExit.downFunc(buttonDown);
 
-			ButtonScriptUpDownClick command = l.buttonCLVUP;
-			command.buttonId = i;
-			command.up = new ButtonScriptUpDownClick.upFunc(buttonUp);
-			command.down = new ButtonScriptUpDownClick.downFunc(lvUpButtonDown);
-			command.click = new ButtonScriptUpDownClick.clickFunc(buttonClick);
+			ButtonScriptUpDownClick lvUpButton = l.buttonCLVUP;
+			lvUpButton.buttonId = i;
+			lvUpButton.up = new ButtonScriptUpDownClick.upFunc(buttonUp);
+			lvUpButton.down = new ButtonScriptUpDownClick.downFunc(lvUpButtonDown);
+			lvUpButton.click = new ButtonScriptUpDownClick.clickFunc(buttonClick);
 
 			// The x10 and x100 handlers are wired once, on the first row's buttons; only the
 			// single level-up button is wired on every row.
 			if(i==0){
-				ButtonScriptUpDownClick command2 = l.buttonCLVUP10;
-				ButtonScriptUpDownClick command3 = l.buttonCLVUP100;
-				command2.buttonId = command3.buttonId = i;
-				command2.up = command3.up = new ButtonScriptUpDownClick.upFunc(buttonUp);
-				command2.down = command3.down = new ButtonScriptUpDownClick.downFunc(lvUpButtonDown);
-				command2.click = new ButtonScriptUpDownClick.clickFunc(button10Click);
-				command3.click = new ButtonScriptUpDownClick.clickFunc(button100Click);
+				ButtonScriptUpDownClick lvUp10Button = l.buttonCLVUP10;
+				ButtonScriptUpDownClick lvUp100Button = l.buttonCLVUP100;
+				lvUp10Button.buttonId = lvUp100Button.buttonId = i;
+				lvUp10Button.up = lvUp100Button.up = new ButtonScriptUpDownClick.upFunc(buttonUp);
+				lvUp10Button.down = lvUp100Button.down = new ButtonScriptUpDownClick.downFunc(lvUpButtonDown);
+				lvUp10Button.click = new ButtonScriptUpDownClick.clickFunc(button10Click);
+				lvUp100Button.click = new ButtonScriptUpDownClick.clickFunc(button100Click);
 			}
 
 			imageBack[i] = l.imageBack;	
@@ -291,17 +291,17 @@ public class ListHeroContentMane : ExtendsListContentMane {
 		int contentID = uiScrollC.getContentIDFromListID(listID);
 		// Maps the display position to the skill ID through the order table.
 		contentID = contentZyunban[contentID];
-		bool upd=false;
+		bool isLvUp=false;
 		for(int i=0; i<times; i++){
 			int t = parameMane.heroSkillLVUP(contentID);
 			if(t!=-1){
-				upd=true;
+				isLvUp=true;
 			}else{
 				break;
 			}
 		}
 
-		if(upd){
+		if(isLvUp){
 			currentStatOnFunc(listID);
 			TweenSXY.Add(contentList[listID], 0.15f, 1.0f).From(1.035f).Delay(0.1f);
 		}
@@ -391,12 +391,12 @@ public class ListHeroContentMane : ExtendsListContentMane {
 
 		for (int i = 0, len = contentList.Length; i < len; ++i) {
 			
-			int t = uiScrollC.getContentIDFromListID(i);
-			if(t==0){
+			int contentID = uiScrollC.getContentIDFromListID(i);
+			if(contentID==0){
 				dataMyPrame m = parameMane.getHeroLvUpStat();
-				setHeroTextButtonUpdate(i, t, m);
+				setHeroTextButtonUpdate(i, contentID, m);
 			}else{
-				setSkillTextButtonUpdate(i, t);
+				setSkillTextButtonUpdate(i, contentID);
 			}
 		}
 	}
