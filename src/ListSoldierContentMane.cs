@@ -223,8 +223,7 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 		
 		if(isLvUp) {
 			currentStatOnFunc(listID);
-			GameObject g=contentList[listID];
-			TweenSXY.Add(g,0.15f,1f).From(1.035f).Delay(0.1f);
+			TweenSXY.Add(contentList[listID],0.15f,1f).From(1.035f).Delay(0.1f);
 			seigen();
 		}
 	}
@@ -253,9 +252,9 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 			return;
 			
 		int contentListNum=contentList.Length;
-		int[] listID=uiScrollC.getContentListID();
+		int[] contentIDs=uiScrollC.getContentListID();
 		for(int i=0;i<contentListNum;i++) {
-			dataMyPrame data=parameMane.getMyLvUpStat(listID[i]);
+			dataMyPrame data=parameMane.getMyLvUpStat(contentIDs[i]);
 			setTextButtonUpdate(i,data);
 		}
 	}
@@ -265,9 +264,9 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 			return;
 			
 		int contentListNum=contentList.Length;
-		int[] listID=uiScrollC.getContentListID();
+		int[] contentIDs=uiScrollC.getContentListID();
 		for(int i=0;i<contentListNum;i++) {
-			dataMyPrame data=parameMane.getMyLvUpStat(listID[i]);
+			dataMyPrame data=parameMane.getMyLvUpStat(contentIDs[i]);
 			lvUpButtonUpd2(i,data);
 		}
 	}
@@ -288,8 +287,8 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 			buttonLVUP100[listID].interactable=false;
 			bikkuriIcon[listID].enabled=false;
 		}else {
-			bool b=mainParaMana.coinIsUP(money);
-			if(!b) {
+			bool canAfford=mainParaMana.coinIsUP(money);
+			if(!canAfford) {
 				moneyStr="<color=#933b37>"+L.Tani(money)+"</color>";
 				
 				bikkuriIcon[listID].enabled=false;
@@ -312,7 +311,7 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 				buttonLVUP10[listID].interactable=false;
 			}else {
 				buttonLVUP10[listID].targetGraphic.gameObject.SetActive(true);
-				buttonLVUP10[listID].interactable=b;
+				buttonLVUP10[listID].interactable=canAfford;
 			}
 			
 			if(t.lv<=40){
@@ -320,10 +319,10 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 				buttonLVUP100[listID].interactable=false;
 			}else {
 				buttonLVUP100[listID].targetGraphic.gameObject.SetActive(true);
-				buttonLVUP100[listID].interactable=b;
+				buttonLVUP100[listID].interactable=canAfford;
 			}
 			
-			buttonLVUP[listID].interactable=b;
+			buttonLVUP[listID].interactable=canAfford;
 			if(t.lv==0) {
 				textLvUpTitle[listID].text=L.g("獲得");
 			}else {
@@ -394,10 +393,10 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 		if(!uiScrollC.gameObject.activeInHierarchy||contentList==null) {
 			return;
 		}
-		int[] id=uiScrollC.getContentListID();
+		int[] contentIDs=uiScrollC.getContentListID();
 		int contentListNum=contentList.Length;
 		for(int i=0;i<contentListNum;i++) {
-			int heroID=id[i];
+			int heroID=contentIDs[i];
 			// The gauge fills as myTime approaches myTimeMax for the hero shown in each row.
 			contentListGauge[i].fillAmount=myTime[heroID]/myTimeMax[heroID];
 		}
