@@ -73,20 +73,20 @@ public class ListShopContentMane : ExtendsListContentMane {
 		seigen();
 	}
 
-	public void buttonUp(int t) {
+	public void buttonUp(int listID) {
 		uiScrollC.buttonUp();
 	}
 
-	public void buttonDown(int t) {
+	public void buttonDown(int listID) {
 		uiScrollC.buttonDown();
 	}
 
-	public void lvUpButtonDown(int t) {
-		buttonDown(t);
+	public void lvUpButtonDown(int listID) {
+		buttonDown(listID);
 	}
 
-	public void buttonClick(int t) {
-		lvup(t);
+	public void buttonClick(int listID) {
+		lvup(listID);
 		SE.ok();
 	}
 
@@ -98,12 +98,12 @@ public class ListShopContentMane : ExtendsListContentMane {
 	/// is content ID n+4, so ID 6 buys store item 2.
 	/// </summary>
 	private void lvup(int listID) {
-		int t=uiScrollC.getContentIDFromListID(listID);
-		ShopParame p=shopParameMane.getData(t);
-		if(t<=2) {
+		int contentID=uiScrollC.getContentIDFromListID(listID);
+		ShopParame p=shopParameMane.getData(contentID);
+		if(contentID<=2) {
 			// Item 1 is refused while isSkillDowahuOn reports true, so its effect cannot be bought
 			// again while it runs.
-			if(t==1 && myManaC.isSkillDowahuOn()){
+			if(contentID==1 && myManaC.isSkillDowahuOn()){
 				mainUIC.setKeikoku(L.g("使用中です"));
 				return;
 			}
@@ -111,17 +111,16 @@ public class ListShopContentMane : ExtendsListContentMane {
 			bool b=mainParaMana.crystalIsUP(p.daiyaCost);
 			if(b) {
 				mainParaMana.setCrystalP(-p.daiyaCost,-1);
-				shopParameMane.lvUP(t);
+				shopParameMane.lvUP(contentID);
 			}
 			// Gem-priced rows are refreshed even when the purchase fails, because their
 			// affordability depends on the crystal balance.
 			lvUpButtonUpd_daiyaKounyuUpd();
-		}else if(t<=3) {//期間限定応援
+		}else if(contentID<=3) {//期間限定応援
 			mainParaMana.windowUIMana.optionOuenFromShop();			
 		}else {//お金関連のやつ
-			int t2=t-4;
 			// Purchases go through storeAndroidFunc on every platform.
-			storeAndroidFunc.buy(t2);
+			storeAndroidFunc.buy(contentID-4);
 		}
 	}
 
