@@ -16,7 +16,7 @@ public class ExtendsListContentMane : MonoBehaviour {
 		
 	}
 
-	public virtual void itemUpdate(GameObject content, int listID, int num ){
+	public virtual void itemUpdate(GameObject content, int listID, int contentID ){
 		
 	}
 	
