@@ -25,7 +25,7 @@ public class UIScroll : MonoBehaviour
     private Vector3[] tMousePos;
     public ButtonScriptEnter canvasBSEnter;
     private int scrollNum;
-    float tempCSRTLPosY;
+    float lastContentViewY;
     int seigenTimes;
     private Vector3 mPosD;
     private static bool mouseOver;
@@ -78,7 +78,7 @@ public class UIScroll : MonoBehaviour
         scrollNum = 0;
 
         Vector3 p = contentViewRT.localPosition;
-        tempCSRTLPosY = p.y = -100.0f;
+        lastContentViewY = p.y = -100.0f;
         contentViewRT.localPosition = p;
         for (int i = 0; i < makeListTimes; i++)
         {
@@ -89,12 +89,12 @@ public class UIScroll : MonoBehaviour
         setItemTimes(itemTimes);
     }
 
-    public void setItemTimes(int t)
+    public void setItemTimes(int times)
     {
         // Resets both the item count and the display limit, then fills each pool slot with the
         // consecutive indices 0..makeListTimes-1. scrollNum ends at makeListTimes, which is the
         // next index to show at the bottom.
-        seigenTimes = itemTimes = t;
+        seigenTimes = itemTimes = times;
 
         scrollNum = 0;
         for (int i = 0; i < makeListTimes; i++)
@@ -107,9 +107,9 @@ public class UIScroll : MonoBehaviour
     /// Narrows how many items are shown without moving anything. The limit never exceeds itemTimes,
     /// and each slot is refreshed from the index it last held.
     /// </summary>
-    public void setSeigenTime(int t)
+    public void setSeigenTime(int times)
     {
-        seigenTimes = t;
+        seigenTimes = times;
         if (seigenTimes > itemTimes)
         {
             seigenTimes = itemTimes;
@@ -144,7 +144,7 @@ public class UIScroll : MonoBehaviour
         //  Ended: 指が画面から離れた(タッチの終わり)
         //  Canceled: タッチをキャンセルした
 
-        bool scrollBool = false;
+        bool dragging = false;
         float moveY = 0;
         float moveY_minus = 0;
         foreach (Touch t in Input.touches)
@@ -197,7 +197,7 @@ public class UIScroll : MonoBehaviour
                             }
                         }
                         tMousePos[fingerId] = mPos;
-                        scrollBool = true;
+                        dragging = true;
                     }
                     break;
             }
@@ -237,11 +237,11 @@ public class UIScroll : MonoBehaviour
                 }
 
                 tMousePos[0] = mPos;
-                scrollBool = true;
+                dragging = true;
             }
         }
 
-        if (scrollBool)
+        if (dragging)
         {
             Vector3 m = contentViewRT.transform.position;
             m.y -= moveY + moveY_minus;
@@ -260,7 +260,7 @@ public class UIScroll : MonoBehaviour
 
         Vector3 pos = contentViewRT.localPosition;
         // Nothing to recycle if the vertical position did not change since the last frame.
-        if (tempCSRTLPosY == pos.y) return;
+        if (lastContentViewY == pos.y) return;
 
         int listUp = 0;
         // Bottom limit: the list scrolls until the last allowed row sits at the mask bottom. The
@@ -275,15 +275,15 @@ public class UIScroll : MonoBehaviour
             pos.y = -100;
             contentViewRT.localPosition = pos;
         }
-        if (tempCSRTLPosY < pos.y)
+        if (lastContentViewY < pos.y)
         {
             listUp = 1;
         }
-        else if (tempCSRTLPosY > pos.y)
+        else if (lastContentViewY > pos.y)
         {
             listUp = -1;
         }
-        tempCSRTLPosY = pos.y;
+        lastContentViewY = pos.y;
 
         if (listUp != 0)
         {
