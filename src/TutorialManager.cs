@@ -44,8 +44,7 @@ public class TutorialManager : MonoBehaviour {
 			//ようこそ
 			if(mode != 1){
 				mode = 1;
-				string mes = L.g("[0]へようこそ！").Replace("[0]", " " + L.g("勇者の塔") + " ");
-				objText.text = mes;
+				objText.text = L.g("[0]へようこそ！").Replace("[0]", " " + L.g("勇者の塔") + " ");
 				objRT.sizeDelta = new Vector2(380f, 170f);
 			}
 			Vector3 worldPos = new Vector3(135f, 130f, 0f);
