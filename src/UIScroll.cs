@@ -27,7 +27,7 @@ public class UIScroll : MonoBehaviour
     private int scrollNum;
     float lastContentViewY;
     int seigenTimes;
-    private Vector3 mPosD;
+    private Vector3 scrollVelocity;
     private static bool mouseOver;
 
     void Start()
@@ -248,14 +248,14 @@ public class UIScroll : MonoBehaviour
             contentViewRT.transform.position = m;
 
             // The last drag delta is kept as velocity for the coast after release.
-            mPosD.y = moveY + moveY_minus;
+            scrollVelocity.y = moveY + moveY_minus;
         }
         else
         {
-            contentViewRT.transform.position -= mPosD;
+            contentViewRT.transform.position -= scrollVelocity;
             // Coast: velocity decays by 8 x deltaTime per frame. At 60 fps that is roughly 13% per
             // frame.
-            mPosD.y -= mPosD.y * 8 * Time.deltaTime;
+            scrollVelocity.y -= scrollVelocity.y * 8 * Time.deltaTime;
         }
 
         Vector3 pos = contentViewRT.localPosition;
