@@ -51,10 +51,10 @@ public class ListShopContentMane : ExtendsListContentMane {
 			imageIcon[i]=c.imageIcon;
 			imageIconRT[i]=c.imageIconRT;
 			
-			ButtonScriptUpDownExit bs1=content.GetComponent<ButtonScriptUpDownExit>();
-			bs1.buttonId=i;
-			bs1.up=buttonUp;
-			bs1.down=buttonDown;
+			ButtonScriptUpDownExit rowButton=content.GetComponent<ButtonScriptUpDownExit>();
+			rowButton.buttonId=i;
+			rowButton.up=buttonUp;
+			rowButton.down=buttonDown;
 	
 			ButtonScriptUpDownClick b=c.buttonCLVUP;
 			b.buttonId=i;

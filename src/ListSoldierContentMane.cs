@@ -82,10 +82,10 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 			bikkuriIcon[i]=c.bikkuriIcon;
 			
 			
-			ButtonScriptUpDownExit bs1=content.GetComponent<ButtonScriptUpDownExit>();
-			bs1.buttonId=i;
-			bs1.up=buttonUp;
-			bs1.down=buttonDown;
+			ButtonScriptUpDownExit rowButton=content.GetComponent<ButtonScriptUpDownExit>();
+			rowButton.buttonId=i;
+			rowButton.up=buttonUp;
+			rowButton.down=buttonDown;
 	
 			ButtonScriptUpDownClick b=c.buttonCLVUP;
 			ButtonScriptUpDownClick b10=c.buttonCLVUP10;
@@ -130,8 +130,8 @@ public class ListSoldierContentMane : ExtendsListContentMane {
 	private void nextStatOnFunc(int listID) {
 		int myid=uiScrollC.getContentIDFromListID(listID);
 	    dataMyPrame data=parameMane.getMyLvUpStat(myid);
-		dataMyPrame data2=parameMane.getMyLvUpStatPlus(myid,1);
-		setTextButtonDown(listID,data,data2);
+		dataMyPrame nextData=parameMane.getMyLvUpStatPlus(myid,1);
+		setTextButtonDown(listID,data,nextData);
 		nextStatOn[listID]=true;
 	}
 
