@@ -107,8 +107,8 @@ public class GameCamera : MonoBehaviour {
         {
 
 
-            int sFlag = (Random.Range(0, 1f) < 0.5) ? 1 : -1;
-            kumoFirxtX[i] = Random.Range(80, 260) * sFlag;
+            int xSign = (Random.Range(0, 1f) < 0.5) ? 1 : -1;
+            kumoFirxtX[i] = Random.Range(80, 260) * xSign;
             kumoXtime[i] = Random.Range(0, 100f);
             kumoMaxX[i] = Random.Range(18f, 34f);
             // Each cloud shows a random one of the cloud sprites.
@@ -403,13 +403,13 @@ public class GameCamera : MonoBehaviour {
             // Clouds more than 920 away from the camera respawn 700 to 900 above or below it.
             if (temp.y < camY - 920 || temp.y > camY + 920)
             {
-                int tInt = (Random.Range(0, 1f) < 0.5) ? 1 : -1;
-                int sFlag = (Random.Range(0, 1f) < 0.5) ? 1 : -1;
+                int ySign = (Random.Range(0, 1f) < 0.5) ? 1 : -1;
+                int xSign = (Random.Range(0, 1f) < 0.5) ? 1 : -1;
 
-                kumoFirxtX[i] = temp.x = Random.Range(100, 300) * sFlag;
+                kumoFirxtX[i] = temp.x = Random.Range(100, 300) * xSign;
                 kumoXtime[i] = Random.Range(0, 100f);
                 kumoMaxX[i] = Random.Range(18f, 34f);
-                temp.y = camY + Random.Range(700, 900) * tInt;
+                temp.y = camY + Random.Range(700, 900) * ySign;
                 kumoSR[i].sprite = kumoSP[Random.Range(0, kumoSP.Length)];
 
                 Vector3 scale = kumo[i].localScale;
