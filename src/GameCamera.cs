@@ -89,7 +89,7 @@ public class GameCamera : MonoBehaviour {
 
 
         // Seeds the previous-frame Y so the first cloud parallax step does not jump.
-        tempY = pos.y;
+        prevCamY = pos.y;
 
         int num = kumo.Length;
         kumoSR = new SpriteRenderer[num];
@@ -425,7 +425,7 @@ public class GameCamera : MonoBehaviour {
                 tempScale1 = 1;
             }
 
-            float cameraTempDY = tempY - camY;
+            float cameraTempDY = prevCamY - camY;
 
             temp.x = kumoFirxtX[i] + Mathf.Sin(kumoXtime[i]) * kumoMaxX[i];
 
@@ -435,7 +435,7 @@ public class GameCamera : MonoBehaviour {
             kumoXtime[i] += Time.deltaTime * 0.3f;
         }
 
-        tempY = camY;//カメラのY座標
+        prevCamY = camY;//カメラのY座標
     }
 
     private bool bottomUIKyoukai(Vector3 mPos)
@@ -477,5 +477,5 @@ public class GameCamera : MonoBehaviour {
     Vector3 tMousePos;
     Vector3 firstMousePos;
     Vector3 mPosD = new Vector3();
-    float tempY;
+    float prevCamY;
 }
