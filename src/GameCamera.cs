@@ -243,11 +243,11 @@ public class GameCamera : MonoBehaviour {
                         movePos = v.y;
                         tMousePos = curMousePos;
                         //これ以下カーソルが動いたら一指絶対バグがないように
-                        float a = firstMousePos.y - curMousePos.y;
+                        float dragY = firstMousePos.y - curMousePos.y;
 
                         // After the finger moves more than 16 px, firstMousePos is pushed far
                         // away, so every later move also counts as a drag.
-                        if (a < -16 || a > 16)
+                        if (dragY < -16 || dragY > 16)
                         {
                             firstMousePos.y = -1000000000000;
                             bMoveOne = true;
@@ -281,8 +281,8 @@ public class GameCamera : MonoBehaviour {
                         movePos = v.y;
                         tMousePos = curMousePos;
                         //これ以下カーソルが動いたら一指絶対バグがないように
-                        float a = firstMousePos.y - curMousePos.y;
-                        if (a < -16 || a > 16)
+                        float dragY = firstMousePos.y - curMousePos.y;
+                        if (dragY < -16 || dragY > 16)
                         {
                             firstMousePos.y = -1000000000000;
                             bMoveOne = true;
