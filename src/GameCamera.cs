@@ -419,10 +419,10 @@ public class GameCamera : MonoBehaviour {
             }
 
             //高いほど小さく
-            float tempScale1 = 1.5f - temp.y / 5000;
-            if (tempScale1 < 1)
+            float heightScale = 1.5f - temp.y / 5000;
+            if (heightScale < 1)
             {
-                tempScale1 = 1;
+                heightScale = 1;
             }
 
             float cameraTempDY = prevCamY - camY;
@@ -430,7 +430,7 @@ public class GameCamera : MonoBehaviour {
             temp.x = kumoFirxtX[i] + Mathf.Sin(kumoXtime[i]) * kumoMaxX[i];
 
             // Each later cloud index gets a little less parallax, which spreads the depths.
-            temp.y -= cameraTempDY * (0.5f - i * 0.02f) * tempScale1;
+            temp.y -= cameraTempDY * (0.5f - i * 0.02f) * heightScale;
             kumo[i].position = temp;
             kumoXtime[i] += Time.deltaTime * 0.3f;
         }
