@@ -91,19 +91,19 @@ public class GameCamera : MonoBehaviour {
         // Seeds the previous-frame Y so the first cloud parallax step does not jump.
         prevCamY = pos.y;
 
-        int num = kumo.Length;
-        kumoSR = new SpriteRenderer[num];
-        for (int i = 0; i < num; i++)
+        int kumoNum = kumo.Length;
+        kumoSR = new SpriteRenderer[kumoNum];
+        for (int i = 0; i < kumoNum; i++)
         {
             kumoSR[i] = kumo[i].gameObject.GetComponent<SpriteRenderer>();
         }
 
 
 
-        kumoXtime = new float[num];
-        kumoFirxtX = new float[num];
-        kumoMaxX = new float[num];
-        for (int i = 0; i < num; i++)
+        kumoXtime = new float[kumoNum];
+        kumoFirxtX = new float[kumoNum];
+        kumoMaxX = new float[kumoNum];
+        for (int i = 0; i < kumoNum; i++)
         {
 
 
