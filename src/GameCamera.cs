@@ -76,8 +76,8 @@ public class GameCamera : MonoBehaviour {
 
 
         //霧の位置
-        Vector3 formScale = fog.transform.localScale;
-        fog.transform.localScale = formScale;
+        Vector3 fogScale = fog.transform.localScale;
+        fog.transform.localScale = fogScale;
 
 
 
