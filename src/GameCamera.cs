@@ -446,9 +446,9 @@ public class GameCamera : MonoBehaviour {
         // the edge is 384 above the view bottom.
         float scale = 1200.0f / mainUIRT.sizeDelta.y;
         scale = (scale * 1.14f) - 0.14f;     //解像度が大きいほど小さくなる
-        float y = 384.0f * scale + gameCamera.ViewportToWorldPoint(Vector3.zero).y;
+        float kyoukaiY = 384.0f * scale + gameCamera.ViewportToWorldPoint(Vector3.zero).y;
         // Touches at or below the bottom UI count only while the main list is hidden.
-        if (y < mPos.y || !mainUIC.mainList.activeInHierarchy)
+        if (kyoukaiY < mPos.y || !mainUIC.mainList.activeInHierarchy)
         {
             return true;
         }

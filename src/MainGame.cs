@@ -227,8 +227,8 @@ public class MainGame : MonoBehaviour
 		// or any tap while the list is closed, count as game-area taps.
 		float kei = 1200/mainUIRT.sizeDelta.y;
 		kei = kei*1.14f-0.14f;
-		float tp = 384*kei + gameCamera.ViewportToWorldPoint(Vector3.zero).y;
-		if(tp<mPos.y || mainUIC.mainList.activeInHierarchy==false)
+		float kyoukaiY = 384*kei + gameCamera.ViewportToWorldPoint(Vector3.zero).y;
+		if(kyoukaiY<mPos.y || mainUIC.mainList.activeInHierarchy==false)
 		{
 			return true;
 		}
