@@ -178,7 +178,7 @@ public class MainGame : MonoBehaviour
 			enemyCoin*=6.5;
 			// Example: 2 hours gives best-floor coin * 6.5 * 2.05 * (1 + item24 / 100).
 			enemyCoin*=0.05+houBounus;
-			enemyCoin*= (double)kouBounus;
+			enemyCoin*= kouBounus;
 			windowUIMana.kakutokuWindowStart(0,enemyCoin);
 		}
 	}
