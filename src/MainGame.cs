@@ -166,10 +166,10 @@ public class MainGame : MonoBehaviour
 	
 	private void kidouBounus()
 	{
-		double tsa = mainParaMana.getParentTimeSa();
-		zikkouSkillManeC.kidouziParentTimeSkillKaihuku(tsa);
+		double parentTimeSa = mainParaMana.getParentTimeSa();
+		zikkouSkillManeC.kidouziParentTimeSkillKaihuku(parentTimeSa);
 		// Offline time in hours. Under 12 minutes gives nothing, and the bonus caps at 10 hours.
-		double houBounus = tsa/3600.0;
+		double houBounus = parentTimeSa/3600.0;
 		if(houBounus>0.2)
 		{
 			float kouBounus = 1+parameMane.kakeraParaMana.getPara(24)*0.01f;
