@@ -218,7 +218,6 @@ public class MainGameUI : MonoBehaviour
 		takarabakoObjOn=true;
 		takarabakoObjTime=0;
 		Color t = new Color(0,0,0,0);
-		Image back=takarabakoObjC.back;
 		takarabakoObjC.ico.color=t;
 		takarabakoObjC.back.color=t;
 		takarabakoObjC.bikkuri.color=new Color(1,1,1,0);
