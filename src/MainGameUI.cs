@@ -117,13 +117,13 @@ public class MainGameUI : MonoBehaviour
 			keikokuTime+=Time.deltaTime;
 			// Alpha falls as 1 - 0.15*t^4. The text hides when it goes below 0.08, about 1.9s
 			// after start, while drifting up 15 units per second.
-			float tap = (1f - (keikokuTime*keikokuTime*keikokuTime*keikokuTime*0.3f))*0.5f +0.5f;
-			if(tap>0.08f)
+			float keikokuAlpha = (1f - (keikokuTime*keikokuTime*keikokuTime*keikokuTime*0.3f))*0.5f +0.5f;
+			if(keikokuAlpha>0.08f)
 			{
-				Vector3 ptp = keikokuText.transform.localPosition;
-				ptp.y=(1-tap)*50 + keikokuTime*15;
-				keikokuText.transform.localPosition = ptp;
-				if(tap<0.9f){Color ptapC = keikokuText.color; ptapC.a=tap;keikokuText.color = ptapC;}
+				Vector3 keikokuPos = keikokuText.transform.localPosition;
+				keikokuPos.y=(1-keikokuAlpha)*50 + keikokuTime*15;
+				keikokuText.transform.localPosition = keikokuPos;
+				if(keikokuAlpha<0.9f){Color keikokuColor = keikokuText.color; keikokuColor.a=keikokuAlpha;keikokuText.color = keikokuColor;}
 
 			}
 			else
