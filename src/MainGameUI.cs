@@ -162,7 +162,7 @@ public class MainGameUI : MonoBehaviour
 			
 		}
 	}
-	int tempHuinTimes=-1;
+	int shownHuinTimes=-1;
 	public void setHeroTimes(int times,int syoukan)
 	{
 		HeroTimes.text=times.ToString()+"/"+ syoukan;
@@ -181,10 +181,10 @@ public class MainGameUI : MonoBehaviour
 	public void setHuinTimes(int times)
 	{
 		// The text is rewritten only when the value changes, which avoids UI rebuilds every frame.
-		if(tempHuinTimes != times)
+		if(shownHuinTimes != times)
 		{
 			HuinTimes.text=times.ToString();
-			tempHuinTimes=times;
+			shownHuinTimes=times;
 		}
 	}
 	
