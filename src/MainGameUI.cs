@@ -173,9 +173,9 @@ public class MainGameUI : MonoBehaviour
 		SoldierTimes.text=times.ToString();
 	}
 	
-	public void setBestFloor(int times)
+	public void setBestFloor(int floor)
 	{
-		BestFloor.text=times.ToString();
+		BestFloor.text=floor.ToString();
 	}
 	
 	public void setHuinTimes(int times)
