@@ -217,9 +217,9 @@ public class MainGameUI : MonoBehaviour
 		takarabakoObj.SetActive(true);
 		takarabakoObjOn=true;
 		takarabakoObjTime=0;
-		Color t = new Color(0,0,0,0);
-		takarabakoObjC.ico.color=t;
-		takarabakoObjC.back.color=t;
+		Color transparent = new Color(0,0,0,0);
+		takarabakoObjC.ico.color=transparent;
+		takarabakoObjC.back.color=transparent;
 		takarabakoObjC.bikkuri.color=new Color(1,1,1,0);
 	}
 	
