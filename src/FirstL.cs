@@ -23,8 +23,8 @@ public class FirstL : MonoBehaviour {
         // same index.
         if (ls != null)
         {
-            int num = texts.Length;
-            for (int i = 0; i < num; i++)
+            int textNum = texts.Length;
+            for (int i = 0; i < textNum; i++)
             {
                 texts[i].text = L.g(ls[i]);
             }
