@@ -8,7 +8,7 @@ public class SarberInfo : MonoBehaviour {
 	public MainGame mainC;
 	public AdsMana adsMana;
 
-	string u = "http://api.example/app_game/tower/var104/Info.php";
+	string infoUrl = "http://api.example/app_game/tower/var104/Info.php";
 
 	public WWW GET (string url){ //GET関数
 
@@ -80,7 +80,7 @@ public class SarberInfo : MonoBehaviour {
 		} else if(Application.platform == RuntimePlatform.Android){
 			os = 2;
 		}
-		POST(u, new string[]{"s_key","s_lan","s_id","s_os", "s_var" }, new string[]{"YOUR_SERVER_KEY",lan+string.Empty,id+string.Empty,os+string.Empty,v+string.Empty});
+		POST(infoUrl, new string[]{"s_key","s_lan","s_id","s_os", "s_var" }, new string[]{"YOUR_SERVER_KEY",lan+string.Empty,id+string.Empty,os+string.Empty,v+string.Empty});
 	}
 	
 	
