@@ -49,9 +49,9 @@ public class SarberInfo : MonoBehaviour {
 				si = 0;
 			}
 			
-			int tab1 = int.Parse (data ["tpb1"]);
-			int tab2 = int.Parse (data ["tpb2"]);
-			int tab3 = int.Parse (data ["tpb3"]);
+			int tpb1 = int.Parse (data ["tpb1"]);
+			int tpb2 = int.Parse (data ["tpb2"]);
+			int tpb3 = int.Parse (data ["tpb3"]);
 			int tpb4 = 10;
 			if (data.ContainsKey ("tpb4")) {
 				tpb4 = int.Parse (data ["tpb4"]);
@@ -63,7 +63,7 @@ public class SarberInfo : MonoBehaviour {
 			}
 
 			mainC.si = si;
-			adsMana.setServerInfo(si, tab1, tab2, tab3, tpb4, tpb5);
+			adsMana.setServerInfo(si, tpb1, tpb2, tpb3, tpb4, tpb5);
 		}
 		else
 		{
