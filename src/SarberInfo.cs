@@ -35,12 +35,12 @@ public class SarberInfo : MonoBehaviour {
 		{
 			string str = www.text; ///strは返されるテキストデータ
 			
-			string[] retValue = str.Split('&');
+			string[] pairs = str.Split('&');
 			
 			Dictionary<string, string> data = new Dictionary<string, string>();
-			int ik = 0;
-			for(int im = retValue.Length; ik < im; ik++){
-				string[] kv = retValue[ik].Split('=');
+			int i = 0;
+			for(int len = pairs.Length; i < len; i++){
+				string[] kv = pairs[i].Split('=');
 				data[kv[0]] = kv[1];
 			}
 
