@@ -73,14 +73,14 @@ public class SarberInfo : MonoBehaviour {
 	}
 
 
-	public void startFunc(int lan, double id, int v ){
+	public void startFunc(int lan, double id, int version ){
 		int os = 0;
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
 			os = 1;
 		} else if(Application.platform == RuntimePlatform.Android){
 			os = 2;
 		}
-		POST(infoUrl, new string[]{"s_key","s_lan","s_id","s_os", "s_var" }, new string[]{"YOUR_SERVER_KEY",lan+string.Empty,id+string.Empty,os+string.Empty,v+string.Empty});
+		POST(infoUrl, new string[]{"s_key","s_lan","s_id","s_os", "s_var" }, new string[]{"YOUR_SERVER_KEY",lan+string.Empty,id+string.Empty,os+string.Empty,version+string.Empty});
 	}
 	
 	
