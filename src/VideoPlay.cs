@@ -184,8 +184,7 @@ public class VideoPlay : MonoBehaviour
 				responseObject.TryGetValue ("USERID", out USERID);
 				
 				// Builds a three-line text of the reward amount, unit and user id, joined by CRLF.
-				string resultUnit = "報酬量は" + RewardAmount + "\r\n" + "報酬単位は" + RewardUnit + "\r\n" + "ユーザ名は" + USERID;
-				resultText = resultUnit;
+				resultText = "報酬量は" + RewardAmount + "\r\n" + "報酬単位は" + RewardUnit + "\r\n" + "ユーザ名は" + USERID;
 				isDownloadDone = false;
 				
 
