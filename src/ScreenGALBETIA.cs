@@ -10,13 +10,13 @@ public class ScreenGALBETIA : MonoBehaviour
 		public RectTransform ScreenSetting;
 		public float marginW = 0;
 		
-		private float width = 800;
+		private float baseWidth = 800;
 		
 		// Use this for initialization
 		void Start ()
 		{
 				ScreenSetting.gameObject.SetActive (true);
-				marginW = ScreenSetting.sizeDelta.x - width;
+				marginW = ScreenSetting.sizeDelta.x - baseWidth;
 				if (marginW < 0) {
 						marginW = 0;
 				}
