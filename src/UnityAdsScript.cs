@@ -16,7 +16,6 @@ public class UnityAdsScript : MonoBehaviour
 
             // Placeholder id. The second argument to Initialize is the test-mode flag.
             string gameId = "YOUR_UNITY_ADS_GAME_ID";
-            gameId = "YOUR_UNITY_ADS_GAME_ID";
             Advertisement.Initialize(gameId, false);    // テスト広告も含める場合はtrue
         }
         else
