@@ -358,19 +358,19 @@ public class GameCamera : MonoBehaviour {
         if (dy < 900)
         {
 
-            Vector3 temp = haikeiYama1.position;
-            temp.y = haikeiYama1FirstY + dy * 0.38f;
-            haikeiYama1.position = temp;
-            Vector3 temp1 = haikeiYama2.position;
-            temp1.y = haikeiYama2FirstY + dy * 0.30f;
-            haikeiYama2.position = temp1;
-            Vector3 temp3 = haikeiYama3.position;
-            temp3.y = haikeiYama3FirstY + dy * 0.24f;
-            haikeiYama3.position = temp3;
+            Vector3 yama1Pos = haikeiYama1.position;
+            yama1Pos.y = haikeiYama1FirstY + dy * 0.38f;
+            haikeiYama1.position = yama1Pos;
+            Vector3 yama2Pos = haikeiYama2.position;
+            yama2Pos.y = haikeiYama2FirstY + dy * 0.30f;
+            haikeiYama2.position = yama2Pos;
+            Vector3 yama3Pos = haikeiYama3.position;
+            yama3Pos.y = haikeiYama3FirstY + dy * 0.24f;
+            haikeiYama3.position = yama3Pos;
 
-            Vector3 temp4 = haikeiMori.position;
-            temp4.y = haikeiMoriFirstY + dy * 0.09f;
-            haikeiMori.position = temp4;
+            Vector3 moriPos = haikeiMori.position;
+            moriPos.y = haikeiMoriFirstY + dy * 0.09f;
+            haikeiMori.position = moriPos;
         }
 
 
