@@ -425,12 +425,12 @@ public class GameCamera : MonoBehaviour {
                 heightScale = 1;
             }
 
-            float cameraTempDY = prevCamY - camY;
+            float cameraDY = prevCamY - camY;
 
             temp.x = kumoFirxtX[i] + Mathf.Sin(kumoXtime[i]) * kumoMaxX[i];
 
             // Each later cloud index gets a little less parallax, which spreads the depths.
-            temp.y -= cameraTempDY * (0.5f - i * 0.02f) * heightScale;
+            temp.y -= cameraDY * (0.5f - i * 0.02f) * heightScale;
             kumo[i].position = temp;
             kumoXtime[i] += Time.deltaTime * 0.3f;
         }
