@@ -6,7 +6,7 @@ public class KumoTakarabako : MonoBehaviour
 	public WindowUIMana windowUIMana;
 	public bool on;
 	
-	float fy;
+	float dropY;
 	float tx,ty;
 	float setTime;
 	void Awake()
@@ -24,7 +24,7 @@ public class KumoTakarabako : MonoBehaviour
 		tx=UnityEngine.Random.Range(-220,-150);
 		ty=UnityEngine.Random.Range(-40,60);
 		
-		fy=2000;
+		dropY=2000;
 		on=true;
 		gameObject.SetActive(true);
 	}
@@ -33,14 +33,14 @@ public class KumoTakarabako : MonoBehaviour
 	{
 		Vector3 setPos = gameCamera.transform.position;
 		setPos.x=tx;
-		setPos.y+=fy+ty+Mathf.Sin(setTime*0.6f)*50;
-		if(fy>0f)
+		setPos.y+=dropY+ty+Mathf.Sin(setTime*0.6f)*50;
+		if(dropY>0f)
 		{
 			// Example: 2000 becomes 1899 after one frame. The -1 makes it reach 0 in finite time
 			// rather than shrink forever.
-			fy*=0.95f;
-			fy-=1f;
-			if(fy<0f){fy=0f;}
+			dropY*=0.95f;
+			dropY-=1f;
+			if(dropY<0f){dropY=0f;}
 		}
 		
 		setPos.z=0;
