@@ -435,7 +435,7 @@ public class Enemy : MonoBehaviour {
 				float toumeidoVec;
 				// Color follows the height, so every enemy, mirrored or not, darkens as it shrinks.
 				sprColer.r = toumeidoVec = vec.y;
-				sprColer.g = toumeidoVec = toumeidoVec;
+				sprColer.g = toumeidoVec;
 				sprColer.b = toumeidoVec;
 				src.color = sprColer;
 

@@ -681,7 +681,7 @@ public class EnemyFloorManager : MonoBehaviour
 
         // 2% chest chance, scaled by item 18. No chests on every fifth floor or on floors with an
         // index below 25.
-        var takarabako = Random.Range(0f, 1f) < 0.02f * item18TakarabakoRitu ? true : false;
+        var takarabako = Random.Range(0f, 1f) < 0.02f * item18TakarabakoRitu;
         if ((floor + 1) % 5 == 0 || floor < 25)
         {
             takarabako = false;
@@ -689,7 +689,7 @@ public class EnemyFloorManager : MonoBehaviour
 
         // The flag is true for enemies spawned in the first 2 s after startTime was reset.
         eneC.setData(floor, eneNum, Random.Range(0, 5), (bHp * hpBairitu), (bAtk * atkBairitu),
-            startTime < 2f ? true : false, takarabako,
+            startTime < 2f, takarabako,
             kancho);
         if (skillOugonka)
         {
