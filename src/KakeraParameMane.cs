@@ -38,7 +38,7 @@ public class KakeraParameMane : MonoBehaviour
 		allItemUpdate();
 	}
 
-	public ItemParame getItemIDFromFloorLevel(int floor)
+	public ItemParame getItemFromFloorLevel(int floor)
 	{
 		// Floors under 60 always give item 2. Floors 60 to 79 give item 1 on the first run, item 2
 		// after any reset, and from the fifth reset on a 30% chance of item 1.

@@ -213,7 +213,7 @@ public class MainParameMana : MonoBehaviour
         {
             if (this.notGetItemData[i] != 0)
             {
-                ItemParame item = this.kakeraParaMana.getItemIDFromFloorLevel(this.notGetItemData[i]);
+                ItemParame item = this.kakeraParaMana.getItemFromFloorLevel(this.notGetItemData[i]);
                 this.windowUIMana.onTakarabakoWindow(L.g("アイテムを獲得しました！"), item.name, item.setumei + "\n" + item.prmae, this.skillTounokakeraGraMane.item[item.itemID]);
                 this.notGetItemData[i] = 0;
                 break;

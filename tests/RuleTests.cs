@@ -188,17 +188,17 @@ public class RuleTests
 		var k = g.W.Items;
 		var item2 = k.dataItem.param[2];
 		Assert.Equal(0, k.getItemTimes());
-		Assert.Equal(2, k.getItemIDFromFloorLevel(59).itemID);   // under floor 60: item 2
-		var t = k.getItemIDFromFloorLevel(10);
+		Assert.Equal(2, k.getItemFromFloorLevel(59).itemID);   // under floor 60: item 2
+		var t = k.getItemFromFloorLevel(10);
 		Assert.Equal((2, 2), (t.itemID, t.lv));
 		Assert.Equal(1, k.getItemTimes());
 		Assert.Equal(L.g_item("con2name") + " 2LV", k.getData(0).name);
 		// the value sums a series: plusPara a level plus plusPara2 * lv(lv-1)/2
 		Assert.Equal(item2.plusPara * 2 + item2.plusPara2, k.getPara(2), 4);
 		Assert.Equal("+" + (item2.plusPara * 2 + item2.plusPara2) + item2.prameAfterStr, k.getData(0).prmae);
-		Assert.Equal(1, k.getItemIDFromFloorLevel(70).itemID);   // floors 60-79: item 1 on the first run,
+		Assert.Equal(1, k.getItemFromFloorLevel(70).itemID);   // floors 60-79: item 1 on the first run,
 		g.W.Params.resetTimes = 1;
-		Assert.Equal(2, k.getItemIDFromFloorLevel(79).itemID);   // item 2 after a reset
+		Assert.Equal(2, k.getItemFromFloorLevel(79).itemID);   // item 2 after a reset
 		Assert.Equal(new[] { 2, 1, -1 }, k.getItemID.Take(3));
 		Assert.Equal(4, k.itemTimes);
 		// From floor 80 the items not at their max are sorted by weight a+(0.5+0.5a)(1+b*0.5*lv), and the pick
@@ -211,7 +211,7 @@ public class RuleTests
 			var w = Enumerable.Range(0, 31).Where(i => !maxed.Contains(i)).Select(i => (i, tt: Weight(k, i))).OrderBy(x => x.tt).ToArray();
 			float share = Math.Min(0.999f, floor * 0.0008f + 0.06f);
 			float limit = w[(int)Math.Ceiling(w.Length * share) - 1].tt;
-			int id = k.getItemIDFromFloorLevel(floor).itemID;
+			int id = k.getItemFromFloorLevel(floor).itemID;
 			Assert.DoesNotContain(id, maxed);
 			Assert.True(w.First(x => x.i == id).tt <= limit, $"floor {floor}: item {id}");
 		}
